@@ -1,0 +1,135 @@
+using LorraRo.Helpers;
+using LorraRo.Models;
+using LorraRo.RequestModels;
+using LorraRo.ResponseModels;
+using LorraRo.Services;
+using LorraRo.Views;
+using System;
+using System.Collections.Generic;
+using Xamarin.Essentials;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Sentinel.Helpers;
+using Syncfusion.SfCalendar.XForms;
+using System.Globalization;
+
+namespace LorraRo
+{
+    public partial class App : Xamarin.Forms.Application
+    {
+        public static string UnCaughtException = string.Empty;
+        #region Constructor
+        public App()
+        {
+            try
+            {
+                var result = LorraRo.Constants.SyncFusionLicense.Key;
+                Syncfusion.Licensing.SyncfusionLicenseProvider.RegisterLicense(result);
+                Xamarin.Essentials.VersionTracking.Track();
+                InitializeComponent();
+                CheckPermissionlens();
+                Xamarin.Forms.DataGrid.DataGridComponent.Init();
+                LoadApplicationPropertiesFromMemory();
+                var DefaultCalanderStyle = new CalendarStyle();
+                DefaultCalanderStyle.MonthLabelFormat = "MMMM dd, yyyyy";
+                DefaultCalanderStyle.SelectedMonthTextColor = Color.FromHex("#165C77");
+                DefaultCalanderStyle.MonthHeaderSize = 35;
+                DefaultCalanderStyle.MonthLabelFontColor = Color.FromHex("#4A4A4A");
+                DefaultCalanderStyle.AmPmLabelFontColor = Color.FromHex("#4A4A4A");
+                DefaultCalanderStyle.SelectedLabelColor = Color.White;
+                DefaultCalanderStyle.AmPmLabelFormat = "MMMM yyyy";
+                DefaultCalanderStyle.AmPmLabelSize = 50;
+                DefaultCalanderStyle.MonthHeaderFontSize = 18;
+                DefaultCalanderStyle.SelectionPressedBackgroundColor = Color.FromHex("#165C77");
+                DefaultCalanderStyle.SelectionRadius = 8;
+                DefaultCalanderStyle.SelectionPressedTextColor = Color.White;
+                DefaultCalanderStyle.InactiveDatesTextColor = Color.Transparent;
+                SfCalendar.DefaultStyle = DefaultCalanderStyle;
+                SfCalendar.DefaultHeaderHeight = 30;
+            }
+            catch (Exception ex)
+            {
+                UnCaughtException = ex.Message + Environment.NewLine +
+                ex.StackTrace;
+                InitializeComponent();
+            }
+        }
+        #endregion
+
+        #region Public Property
+        public static LanguageContent LanguageContent { get; private set; }
+        #endregion Public Property
+
+        #region Protected Methods
+
+        protected async override void OnStart()
+        {
+            AppCenter.Start();
+            if (NetworkHelper.IsConnected)
+            {
+                GetStaticTranslationsRequest request = new GetStaticTranslationsRequest();
+                var data = await APIService.Current.GetStaticTranslations(request);
+                if (data.Response != null && data.Response.Count > 0)
+                {
+                    MessagingCenter.Send(new Views.DashboardPage(), "MappedTranslation", data.Response);
+                }
+            }
+        }
+
+        protected override void OnSleep()
+        {
+        }
+
+        protected override void OnResume()
+        {
+            try
+            {
+                CheckPermissionlens();
+                AppCenter.Start();
+            }
+            catch (Exception)
+            {
+            }
+        }
+        #region My Methods
+        #region Load Properties
+
+        private void LoadApplicationPropertiesFromMemory()
+        {
+            SetLanguageContent();
+        }
+
+        private void SetLanguageContent()
+        {
+            List<RadioButtonContent> Languages = new List<RadioButtonContent>();
+            Languages.Add(new RadioButtonContent { Id = "en", Content = "English" });
+            Languages.Add(new RadioButtonContent { Id = "ar", Content = "العربية" });
+            Languages.Add(new RadioButtonContent { Id = "ch", Content = "中文" });
+
+            LanguageContent = new LanguageContent()
+            {
+                Languages = Languages,
+            };
+
+            var lanid = ApplicationProperties.Instance.LanguageId;
+            if (lanid != "ar")
+                LocalizationResourceManager.Instance.SetCulture(new CultureInfo("en"));
+            else
+                LocalizationResourceManager.Instance.SetCulture(new CultureInfo("ar"));
+        }
+
+        public void CheckPermissionlens()
+        {
+            CameraHelpers Camerahelper = new CameraHelpers();
+            Camerahelper.CameraPermission();
+            // AudioRec //
+            var permissions = DependencyService.Get<IPermissions>();
+            permissions.WriteExternalStorage();
+            // AudioRec //
+        }
+        #endregion
+
+        #endregion
+        #endregion
+    }
+}

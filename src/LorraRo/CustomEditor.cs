@@ -1,0 +1,11 @@
+using Xamarin.Forms;
+
+namespace LorraRo
+{
+    public class CustomEditor : Editor
+    {
+        public CustomEditor()
+        {
+        }
+    }
+}

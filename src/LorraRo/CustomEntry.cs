@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace LorraRo
+{
+  public class CustomEntry : Entry
+  {
+    public CustomEntry()
+    {
+
+    }
+  }
+}

@@ -1,0 +1,12 @@
+using Xamarin.Forms;
+
+namespace LorraRo
+{
+  public class CustomEntryTransparent : Entry
+  {
+    public CustomEntryTransparent()
+    {
+
+    }
+  }
+}
