@@ -18,6 +18,7 @@ namespace LorraRo
     public partial class App : Xamarin.Forms.Application
     {
         public static string UnCaughtException = string.Empty;
+        public static bool IsLoggedIn;
         #region Constructor
         public App()
         {
@@ -53,6 +54,18 @@ namespace LorraRo
                 ex.StackTrace;
                 InitializeComponent();
             }
+            DependencyService.Register<MockDataStore>();
+            MessagingCenter.Subscribe<DashboardPage, List<Translation>>(this, "MappedTranslation", (sender, translations) => sender.MappedTranslation(translations));
+
+            SetCultureToUSEnglish();
+
+            MainPage = new LoginPage();
+        }
+
+        private void SetCultureToUSEnglish()
+        {
+            // Set the Default Thread Culture to en-US
+            System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo("en-US");
         }
         #endregion
 
@@ -68,7 +81,7 @@ namespace LorraRo
             if (NetworkHelper.IsConnected)
             {
                 GetStaticTranslationsRequest request = new GetStaticTranslationsRequest();
-                var data = await APIService.Current.GetStaticTranslations(request);
+                var data = await ApiService.Current.GetStaticTranslations(request);
                 if (data.Response != null && data.Response.Count > 0)
                 {
                     MessagingCenter.Send(new Views.DashboardPage(), "MappedTranslation", data.Response);

@@ -72,6 +72,7 @@ namespace LorraRo
                 tabDashboard.Title = Services.LanguageUtility.Dashboard_ar;
                 tabRequest.Title = Services.LanguageUtility.Request_ar;
                 tabReferrals.Title = Services.LanguageUtility.Referrals_ar;
+                tabFitTracker.Title = Services.LanguageUtility.FitTracker_ar;
                 lblMenuTrainers.Text = Services.LanguageUtility.Trainers_ar;
                 lblMenuLogout.Text = Services.LanguageUtility.Logout_ar;
             }
@@ -82,6 +83,7 @@ namespace LorraRo
                 tabDashboard.Title = Services.LanguageUtility.Dashboard_en;
                 tabRequest.Title = Services.LanguageUtility.Request_en;
                 tabReferrals.Title = Services.LanguageUtility.Referrals_en;
+                tabFitTracker.Title = Services.LanguageUtility.FitTracker_en;
                 lblMenuTrainers.Text = Services.LanguageUtility.Trainers_en;
                 lblMenuLogout.Text = Services.LanguageUtility.Logout_en;
             }

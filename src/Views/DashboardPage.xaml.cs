@@ -13,7 +13,6 @@ using Xamarin.Forms.Xaml;
 
 namespace LorraRo.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DashboardPage : ContentPage
     {
         public void MappedTranslation(List<Translation> translations)

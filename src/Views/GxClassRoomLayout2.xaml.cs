@@ -140,6 +140,7 @@ namespace LorraRo.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
+            SetLabels();
             Shell.SetTabBarIsVisible(this, false);
             lblClassName.Text = gxSlotList.ClassDescription;
          

@@ -17,6 +17,7 @@ namespace LorraRo.Views
         {  
 
             InitializeComponent();
+            SliderCarouselView.ItemTemplate = CreateSliderItemTemplate();
             SetLabels();
 
             var displayInfo = DeviceDisplay.MainDisplayInfo;

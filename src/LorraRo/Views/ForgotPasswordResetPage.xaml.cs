@@ -63,7 +63,7 @@ namespace LorraRo.Views
                 if (response.Success == true)
                 {
                     await Application.Current.MainPage.DisplayAlert("", response.Message, "Ok");
-                    for (int BackCount = 3, counter = 1; counter < BackCount; counter++)
+                    for (int BackCount = 2, counter = 1; counter < BackCount; counter++)
                     {
                         await Application.Current.MainPage.Navigation.PopModalAsync();
                     }

@@ -1,6 +1,5 @@
 using LorraRo.Models;
 using LorraRo.Services;
-using LorraRo.ViewModels;
 using LorraRo.ResponseModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

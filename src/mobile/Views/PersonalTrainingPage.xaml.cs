@@ -1,4 +1,3 @@
-using LorraRo.ViewModels;
 using LorraRo.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -7,7 +6,6 @@ using Xamarin.Essentials;
 
 namespace LorraRo.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class PersonalTrainingPage : ContentPage
     {
         private View LoadBookingTemplate()

@@ -1,3 +1,4 @@
+using LorraRo.RequestModels;
 using LorraRo.ResponseModels;
 using System;
 using System.Collections.Generic;
@@ -13,6 +14,7 @@ namespace LorraRo.Services
 {
     public class ApiService
     {
+        public static ApiService Current { get; } = new ApiService();
         HttpClient httpClient;
         HttpClient Client => httpClient ?? (httpClient = new HttpClient());
 
@@ -85,6 +87,16 @@ namespace LorraRo.Services
             {
                 return false;
             }
+        }
+        public async Task<GetStaticTranslationsResponseModel> GetStaticTranslations(GetStaticTranslationsRequest request)
+        {
+            string jsonContent = JsonConvert.SerializeObject(request);
+            HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/app/GetStaticTranslations");
+            httpRequestMessage.Content = new StringContent(jsonContent, Encoding.UTF8, "application/json");
+            var response = await Client.SendAsync(httpRequestMessage);
+            string result = await response.Content.ReadAsStringAsync();
+            var jsonResponse = JsonConvert.DeserializeObject<GetStaticTranslationsResponseModel>(result);
+            return jsonResponse;
         }
         public async Task<DashboardResponseModel> GetDashboardAsync()
         {

@@ -4,7 +4,7 @@ namespace LorraRo.Services
 {
     public class CommonUtility
     {
-        public static string BaseUrl = "https://gym-api.example:5263";
+        public static string BaseUrl = Environment.GetEnvironmentVariable("LORRARO_API_URL") ?? "https://gym-api.example:5263";
 
         public static string GetDisplayDate(DateTime? date)
         {

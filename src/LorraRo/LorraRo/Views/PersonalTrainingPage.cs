@@ -4,6 +4,30 @@ namespace LorraRo.Views
 {
     public partial class PersonalTrainingPage : ContentPage
     {
+        private StackLayout pnlContainer, viewPrevious, viewUpcoming, LoadingForm;
+        private Label lblBuyTrainingSession, lblSelectTrainer, lblSelectPackage, lblTrainingSession, lblSessionTrainerNameHeading, lblSessionTrainerName,
+            lblSessionPackageNameHeading, lblSessionPackageName, lblSessionRemainingHeading, lblSessionRemaining, lblUpcoming, lblUpcomingLine,
+            lblPrevious, lblPreviousLine, lblNoRecordFound1, lblNoRecordFound2;
+        private Picker pickerSelectTrainer, pickerSelectPackage;
+        private Button btnBuyNowPersonalTraining, btnBookSession;
+        private CollectionView PtPreviousList, PtUpcomingList;
+        private ActivityIndicator LoadingActivityIndicator;
+
+        // Template loaders of the Previous and Upcoming lists: each item is made by the page's own template method.
+        private sealed class PreviousListTemplate
+        {
+            internal object[] parentValues;
+            internal PersonalTrainingPage root;
+            internal object LoadDataTemplate() => root.LoadDataTemplate();
+        }
+
+        private sealed class UpcomingListTemplate
+        {
+            internal object[] parentValues;
+            internal PersonalTrainingPage root;
+            internal object LoadDataTemplate() => root.LoadBookingTemplate();
+        }
+
         private void InitializeComponent()
         {
             var scrollView = new ScrollView
@@ -97,6 +121,7 @@ namespace LorraRo.Views
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 Margin = new Thickness(0, 10, 0, 0)
             };
+            btnBuyNowPersonalTraining.Clicked += BuyPersonalTraining_Clicked;
             buySection.Children.Add(btnBuyNowPersonalTraining);
             pnlContainer.Children.Add(buySection);
 

@@ -62,12 +62,5 @@ namespace LorraRo.Views
             container.Children.Add(grid);
             return container;
         }
-
-        private Style FindStyle(string key)
-        {
-            if (Resources != null && Resources.TryGetValue(key, out var value))
-                return (Style)value;
-            return (Style)Application.Current.Resources[key];
-        }
     }
 }

@@ -108,6 +108,8 @@ namespace LorraRo.Views
         {
             base.OnAppearing();
 
+            SetLabels();
+
             // Hide Bottom Navigation
             Shell.SetTabBarIsVisible(this, false);
 

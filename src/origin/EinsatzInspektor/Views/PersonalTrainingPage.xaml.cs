@@ -204,7 +204,7 @@ namespace LorraRo.Views
 				Title = LanguageUtility.PersonalTraining_ar;
 				lblBuyTrainingSession.Text = LanguageUtility.BuyTrainingSession_ar;
 				lblSelectTrainer.Text = LanguageUtility.SelectedTrainer_ar;
-				pickerSelectPackage.Title = LanguageUtility.SelectTrainer_ar;
+				pickerSelectTrainer.Title = LanguageUtility.SelectTrainer_ar;
 				lblSelectPackage.Text = LanguageUtility.SelectedPackage_ar;
 				pickerSelectPackage.Title = LanguageUtility.SelectPackage_ar;
 				btnBuyNowPersonalTraining.Text = LanguageUtility.Buy_ar;
@@ -225,7 +225,7 @@ namespace LorraRo.Views
 				Title = LanguageUtility.PersonalTraining_en;
 				lblBuyTrainingSession.Text = LanguageUtility.BuyTrainingSession_en;
 				lblSelectTrainer.Text = LanguageUtility.SelectedTrainer_en;
-				pickerSelectPackage.Title = LanguageUtility.SelectTrainer_en;
+				pickerSelectTrainer.Title = LanguageUtility.SelectTrainer_en;
 				lblSelectPackage.Text = LanguageUtility.SelectedPackage_en;
 				pickerSelectPackage.Title = LanguageUtility.SelectPackage_en;
 				btnBuyNowPersonalTraining.Text = LanguageUtility.Buy_en;

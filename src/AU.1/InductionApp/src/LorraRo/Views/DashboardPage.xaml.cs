@@ -4,6 +4,13 @@ namespace LorraRo.Views
 {
     public partial class DashboardPage : ContentPage
     {
+        private StackLayout MainForm, LoadingForm;
+        private CarouselView SliderCarouselView;
+        private Label lblPersonalTraining, lblGxClass, lblMyProfile, lblMemberFullNameValue, lblMembershipNo, lblMembershipNoValue, lblPlan, lblPlanNameValue,
+            lblExpiryDate, lblExpiryDateValue, lblMyHost, lblHostNameValue, lblMobileNo, lblHostMobileNoValue, lblEmail, lblHostEmailValue;
+        private Image imgMemberProfile, imgHostProfile;
+        private ActivityIndicator LoadingActivityIndicator;
+
         private void InitializeComponent()
         {
             MainForm = new StackLayout();

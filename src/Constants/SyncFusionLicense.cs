@@ -1,0 +1,8 @@
+namespace LorraRo.Constants
+{
+    public static class SyncFusionLicense
+    {
+        // The app's Syncfusion licence key: none is held here.
+        public static string Key = string.Empty;
+    }
+}

@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+using Xamarin.Essentials;
+
+namespace LorraRo.Helpers
+{
+    public interface IPermissions
+    {
+        Task<PermissionStatus> WriteExternalStorage();
+    }
+}

@@ -1,0 +1,6 @@
+namespace LorraRo.RequestModels
+{
+    public class GetStaticTranslationsRequest
+    {
+    }
+}
