@@ -281,7 +281,7 @@ namespace GymApi
                 Result = SpotCodes(s.T.Layout).Select((code, i) =>
                 {
                     var b = bookings.FirstOrDefault(b => b.SlotId == s.Id && b.Spot == code);
-                    return new { SpotId = i + 1, SpotName = code, IsBooked = b == null ? 0 : 1, SpotCode = code, SpotImageUrl = "", SpotBookedImageUrl = "", MemberId = b?.MemberId ?? 0 };
+                    return new { SpotId = i + 1, SpotName = code, IsBooked = b == null ? 0 : 1, SpotCode = code, SpotImageUrl = b == null ? "" : "t1_booked", SpotBookedImageUrl = "", MemberId = b?.MemberId ?? 0 };
                 }),
             };
         }
