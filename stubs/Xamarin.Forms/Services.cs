@@ -120,12 +120,8 @@ namespace Xamarin.Forms
 
     public static class Device
     {
-        public const string iOS = "iOS", Android = "Android", UWP = "UWP", macOS = "macOS", GTK = "GTK", Tizen = "Tizen", WPF = "WPF";
-        public static string RuntimePlatform => Android;
-        public static bool IsInvokeRequired => !Host.IsUiThread;
         /// <summary>Queues the action on the UI thread (runs it at once when no host runs).</summary>
         public static void BeginInvokeOnMainThread(Action action) => Host.PostToUi(action);
-        public static Task InvokeOnMainThreadAsync(Action action) { var t = new TaskCompletionSource<bool>(); BeginInvokeOnMainThread(() => { try { action(); t.SetResult(true); } catch (Exception e) { t.SetException(e); } }); return t.Task; }
     }
 
     namespace PlatformConfiguration.iOSSpecific
@@ -149,8 +145,6 @@ namespace Xamarin.Forms.Xaml
         public XamlCompilationAttribute(XamlCompilationOptions xamlCompilationOptions) { XamlCompilationOptions = xamlCompilationOptions; }
         public XamlCompilationOptions XamlCompilationOptions { get; set; }
     }
-    [AttributeUsage(AttributeTargets.Class)]
-    public sealed class XamlFilePathAttribute : Attribute { public XamlFilePathAttribute(string filePath = "") { } }
 }
 
 namespace Xamarin.Essentials
@@ -242,20 +236,15 @@ namespace Xamarin.Essentials
     public static class VersionTracking
     {
         public static void Track() { }
-        public static bool IsFirstLaunchEver => true;
-        public static string CurrentVersion => "1.0";
-        public static string CurrentBuild => "1";
     }
 
     public enum NetworkAccess { Unknown, None, Local, ConstrainedInternet, Internet }
-    public enum ConnectionProfile { Unknown, Bluetooth, Cellular, Ethernet, WiFi }
 
     /// <summary>The phone is online (the host may change NetworkAccess).</summary>
     public static class Connectivity
     {
         static NetworkAccess _access = NetworkAccess.Internet;
         public static NetworkAccess NetworkAccess { get => _access; set => _access = value; }
-        public static IEnumerable<ConnectionProfile> ConnectionProfiles => new[] { ConnectionProfile.WiFi };
     }
 
     public enum PermissionStatus { Unknown, Denied, Disabled, Granted, Restricted }
@@ -265,21 +254,11 @@ namespace Xamarin.Essentials
     {
         public abstract class BasePermission
         {
-            public virtual Task<PermissionStatus> CheckStatusAsync() => Task.FromResult(PermissionStatus.Granted);
             public virtual Task<PermissionStatus> RequestAsync() => Task.FromResult(PermissionStatus.Granted);
         }
         public class BasePlatformPermission : BasePermission { }
         public class Camera : BasePlatformPermission { }
-        public class StorageRead : BasePlatformPermission { }
         public class StorageWrite : BasePlatformPermission { }
-        public static Task<PermissionStatus> CheckStatusAsync<TPermission>() where TPermission : BasePermission, new() => new TPermission().CheckStatusAsync();
         public static Task<PermissionStatus> RequestAsync<TPermission>() where TPermission : BasePermission, new() => new TPermission().RequestAsync();
-    }
-
-    public static class MainThread
-    {
-        public static bool IsMainThread => Host.IsUiThread;
-        public static void BeginInvokeOnMainThread(Action action) => Xamarin.Forms.Device.BeginInvokeOnMainThread(action);
-        public static Task InvokeOnMainThreadAsync(Action action) => Xamarin.Forms.Device.InvokeOnMainThreadAsync(action);
     }
 }
