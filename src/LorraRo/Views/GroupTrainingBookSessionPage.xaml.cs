@@ -122,7 +122,7 @@ namespace LorraRo.Views
         {
             list.Clear();
             DateTime start = DateTime.Now;
-            DateTime end = DateTime.Now.AddDays(30);
+            DateTime end = start.AddDays(30);
 
             while (start < end)
             {

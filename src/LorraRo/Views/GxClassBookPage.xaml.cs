@@ -105,8 +105,9 @@ namespace LorraRo.Views
         }
         public void FillCalendarDates()
         {
+            list.Clear();
             var startDate = DateTime.Now;
-            var endDate = DateTime.Now.AddDays(30);
+            var endDate = startDate.AddDays(30);
             while (startDate < endDate)
             {
                 CalendarDate newDay = new CalendarDate();

@@ -98,7 +98,7 @@ namespace LorraRo.Views
         public void FillCalendarDates()
         {
             list.Clear();
-            for (DateTime start = DateTime.Now, end = DateTime.Now.AddDays(30); start < end; start = start.AddDays(1))
+            for (DateTime start = DateTime.Now, end = start.AddDays(30); start < end; start = start.AddDays(1))
             {
 
                 CalendarDate cdate = new CalendarDate();
