@@ -17,14 +17,14 @@ public class GxClassTests
     }
 
     /// <summary>Book Class, the day <paramref name="day"/> days from today, Select on the class: its booking page.</summary>
-    static void SelectClass(Member m, int day, string className)
+    static void SelectClass(Member m, int day, string className, string select = "Select")
     {
         m.Tap("btnBookSession");
         m.On<GxClassBookPage>();
         m.Select("CalendarViewList", m.Ui(() => m.Get<CollectionView>("CalendarViewList").Items[day]));
         var item = m.Items("viewGxClassSlotList").FirstOrDefault(v => m.Texts(v).Contains(className))
                    ?? throw new Xunit.Sdk.XunitException($"No {className} on day +{day}: {m.Screen()}");
-        m.Tap("Select", item);
+        m.Tap(select, item);
         m.On<GxClassBookingConfirmationPage>();
     }
 
@@ -136,6 +136,25 @@ public class GxClassTests
             .GetProperty("Result").EnumerateArray().First(x => x.GetProperty("SpotId").GetInt32() == free.Id);
         Assert.Equal(101, spot.GetProperty("MemberId").GetInt32());
 
+    }
+
+    [Fact] // job 2 past the Login page: the trainer picker and a room layout's confirmation in Arabic
+    public void Arabic_ReachesTrainerPickerAndRoomLayout()
+    {
+        using var m = new Member();
+        m.Tap("lblLanguageSelection");
+        m.Login("sara", "sara1234");
+        m.Tap(LorraRo.Services.LanguageUtility.PersonalTraining_ar);
+        Assert.Equal(LorraRo.Services.LanguageUtility.SelectTrainer_ar, m.Ui(() => m.Get<Picker>("pickerSelectTrainer").Title));
+        m.Host.SendBackButton();
+        m.Idle();
+        m.Tap(LorraRo.Services.LanguageUtility.Classes_ar);
+        SelectClass(m, 1, "Spin Cycle", LorraRo.Services.LanguageUtility.Select_ar);
+        m.Tap("btnBookGxSession");
+        var free = Spots(m).First(s => s.Source == "t1");
+        m.Ui(() => { free.Button.SendClicked(); return 0; });
+        m.Idle();
+        Assert.Equal(new[] { LorraRo.Services.LanguageUtility.Yes_ar, LorraRo.Services.LanguageUtility.No_ar }, m.Alert.Buttons);
     }
 
     [Fact] // job 14
