@@ -67,11 +67,11 @@ namespace LorraRo.Views
 
         public async void checkLogin()
         {
-            if (Preferences.Get("Token", "") != "")
+            if ((await SecureStorage.GetAsync("Token") ?? "") != "")
             {
                 layoutRelativeContainer.IsVisible = false;
                 var apiservice = new ApiService();
-                var isValidLogin = await apiservice.LoginDashboardAsync(Preferences.Get("Username",""), Preferences.Get("Password", ""));
+                var isValidLogin = await apiservice.LoginDashboardAsync(Preferences.Get("Username",""), await SecureStorage.GetAsync("Password"));
                 if (isValidLogin == true)
                 {
                     Application.Current.MainPage = new AppShell();

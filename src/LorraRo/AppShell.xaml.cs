@@ -25,7 +25,7 @@ namespace LorraRo
 
         private void Logout_Clicked(object sender, System.EventArgs e)
         {
-            Preferences.Remove("Token");
+            SecureStorage.Remove("Token");
             App.IsLoggedIn = false;
             FlyoutIsPresented = false;
             Shell.SetTabBarIsVisible(this, false);

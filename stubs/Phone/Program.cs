@@ -1,6 +1,7 @@
 // Stand-in for the phone: starts the real LorraRo App on the Xamarin.Forms stand-in's UI thread,
 // prints the page on top as text and takes the member's commands, one a line, until `quit`.
-// Preferences are kept in preferences.json beside this program, so a new start finds them as on a phone.
+// Preferences are kept in preferences.json beside this program (secure storage in preferences.json.secure),
+// so a new start finds them as on a phone.
 using LorraRo;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform;

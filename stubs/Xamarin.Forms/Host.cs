@@ -85,13 +85,14 @@ namespace Xamarin.Forms.Platform
         /// <summary>
         /// Starts the UI thread, makes the app on it with <paramref name="create"/>, sends OnStart and shows MainPage
         /// (its OnAppearing). Preferences are kept in <paramref name="preferencesFile"/> (JSON, read now and written on
-        /// every change) or in memory when it is null. Call WaitIdle() next to let OnStart/OnAppearing work finish.
+        /// every change) and SecureStorage in that path with ".secure" added, or in memory when it is null. Call WaitIdle() next to let OnStart/OnAppearing work finish.
         /// </summary>
         public static Host Start(Func<Application> create, string preferencesFile = null)
         {
             if (_current != null) throw new InvalidOperationException("A Host is already running: Dispose it first.");
             HttpTracker.Hook();
             Preferences.Use(preferencesFile);
+            SecureStorage.Use(preferencesFile == null ? null : preferencesFile + ".secure");
             var h = new Host();
             _current = h;
             h._thread.Start();
@@ -254,7 +255,7 @@ namespace Xamarin.Forms.Platform
         public static Element Find(Element root, string name) => Descendants(root, false).FirstOrDefault(e => NameOf(e) == name);
 
         /// <summary>Stops the UI thread and forgets the app: Application.Current, MessagingCenter subscriptions,
-        /// DependencyService registrations, open alerts and in-memory Preferences (a preferences file stays on disk).</summary>
+        /// DependencyService registrations, open alerts and in-memory Preferences and SecureStorage (their files stay on disk).</summary>
         public void Dispose()
         {
             if (_current != this) return;
@@ -266,6 +267,7 @@ namespace Xamarin.Forms.Platform
             DependencyService.Clear();
             lock (Alerts.Open) Alerts.Open.Clear();
             Preferences.Use(null);
+            SecureStorage.Use(null);
             _current = null;
         }
         /// <summary>Same as Dispose.</summary>

@@ -1,5 +1,5 @@
 // Stands in for Xamarin.Forms' services (MessagingCenter, DependencyService, Device, XamlCompilation,
-// DisplayAlert's question to the user) and for Xamarin.Essentials (Preferences, DeviceDisplay,
+// DisplayAlert's question to the user) and for Xamarin.Essentials (Preferences, SecureStorage, DeviceDisplay,
 // VersionTracking, Connectivity, Permissions, MainThread).
 using System;
 using System.Collections.Generic;
@@ -149,26 +149,28 @@ namespace Xamarin.Forms.Xaml
 
 namespace Xamarin.Essentials
 {
-    /// <summary>Key/value settings kept in the JSON file the host names (Host.Start), in memory when none is named.</summary>
-    public static class Preferences
+    /// <summary>Strings kept in a JSON file (read on Use, written on every change), in memory when no file is named.</summary>
+    internal sealed class KeptValues
     {
-        static readonly object Lock = new object();
-        static Dictionary<string, string> _values = new Dictionary<string, string>();
-        static string _file;
+        readonly object _lock = new object();
+        Dictionary<string, string> _values = new Dictionary<string, string>();
+        string _file;
 
-        internal static void Use(string file)
+        internal void Use(string file)
         {
-            lock (Lock)
+            lock (_lock)
             {
                 _file = file;
                 _values = file != null && File.Exists(file) ? MiniJson.Read(File.ReadAllText(file)) : new Dictionary<string, string>();
             }
         }
 
-        static string Raw(string key) { lock (Lock) return _values.TryGetValue(key, out var v) ? v : null; }
-        static void Put(string key, string value)
+        internal string Raw(string key) { lock (_lock) return _values.TryGetValue(key, out var v) ? v : null; }
+        internal bool ContainsKey(string key) { lock (_lock) return _values.ContainsKey(key); }
+        internal void Clear() { lock (_lock) { _values.Clear(); Put("\0", null); } }
+        internal void Put(string key, string value)
         {
-            lock (Lock)
+            lock (_lock)
             {
                 if (value == null) _values.Remove(key); else _values[key] = value;
                 if (_file != null)
@@ -179,11 +181,20 @@ namespace Xamarin.Essentials
                 }
             }
         }
+    }
+
+    /// <summary>Key/value settings kept in the JSON file the host names (Host.Start), in memory when none is named.</summary>
+    public static class Preferences
+    {
+        static readonly KeptValues Store = new KeptValues();
+        internal static void Use(string file) => Store.Use(file);
+        static string Raw(string key) => Store.Raw(key);
+        static void Put(string key, string value) => Store.Put(key, value);
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
-        public static bool ContainsKey(string key) { lock (Lock) return _values.ContainsKey(key); }
+        public static bool ContainsKey(string key) => Store.ContainsKey(key);
         public static void Remove(string key) => Put(key, null);
-        public static void Clear() { lock (Lock) { _values.Clear(); Put("\0", null); } }
+        public static void Clear() => Store.Clear();
 
         public static string Get(string key, string defaultValue) => Raw(key) ?? defaultValue;
         public static bool Get(string key, bool defaultValue) => Raw(key) is string s && bool.TryParse(s, out var v) ? v : defaultValue;
@@ -198,6 +209,26 @@ namespace Xamarin.Essentials
         public static void Set(string key, long value) => Put(key, value.ToString(Inv));
         public static void Set(string key, double value) => Put(key, value.ToString("R", Inv));
         public static void Set(string key, DateTime value) => Put(key, value.ToBinary().ToString(Inv));
+    }
+
+    /// <summary>Stands in for the phone's secure storage (Keychain, Keystore), which is not here: the values are kept apart
+    /// from Preferences, in the file the host names for them (Host.Start), in memory when none is named.</summary>
+    public static class SecureStorage
+    {
+        static readonly KeptValues Store = new KeptValues();
+        internal static void Use(string file) => Store.Use(file);
+        public static Task<string> GetAsync(string key) => Task.FromResult(Store.Raw(key));
+        public static Task SetAsync(string key, string value)
+        {
+            Store.Put(key, value ?? throw new ArgumentNullException(nameof(value)));
+            return Task.CompletedTask;
+        }
+        public static bool Remove(string key)
+        {
+            var had = Store.ContainsKey(key);
+            Store.Put(key, null);
+            return had;
+        }
     }
 
     /// <summary>A flat JSON object of strings.</summary>

@@ -73,7 +73,7 @@ public class AccountTests
     }
 
     [Fact] // job 3: refusals
-    public void Login_WrongPasswordOrEmptyField_IsRefused()
+    public async Task Login_WrongPasswordOrEmptyField_IsRefused()
     {
         using var m = new Member();
         foreach (var (user, password) in new[] { ("sara", "wrong-pass"), ("sara", ""), ("", "sara1234"), ("nobody", "sara1234") })
@@ -82,30 +82,35 @@ public class AccountTests
             Assert.Equal("Invalid username or password", m.Answer("Ok"));
             m.On<LoginPage>();
         }
-        Assert.Equal("", Preferences.Get("Token", ""));
+        Assert.Null(await SecureStorage.GetAsync("Token"));
     }
 
     [Fact] // job 4
-    public void NewStart_WithKeptToken_LogsInByItself()
+    public async Task NewStart_WithKeptToken_LogsInByItself()
     {
         var prefs = TempPrefs();
         using var m = new Member(prefs);
         m.Login("sara", "sara1234");
         m.On<DashboardPage>();
+        // the password and the token are in secure storage, not in the preferences file
+        var token = await SecureStorage.GetAsync("Token");
+        Assert.NotNull(token);
+        Assert.DoesNotContain(token, File.ReadAllText(prefs));
+        Assert.DoesNotContain("sara1234", File.ReadAllText(prefs));
         m.Restart(prefs);
         m.On<DashboardPage>();
         Assert.Equal("Sara Haddad", m.Text("lblMemberFullNameValue"));
     }
 
     [Fact] // job 21
-    public void Logout_ShowsLogin_AndNewStartStaysThere()
+    public async Task Logout_ShowsLogin_AndNewStartStaysThere()
     {
         var prefs = TempPrefs();
         using var m = new Member(prefs);
         m.Login("sara", "sara1234");
         m.Menu("Logout");
         m.On<LoginPage>();
-        Assert.Equal("", Preferences.Get("Token", ""));
+        Assert.Null(await SecureStorage.GetAsync("Token"));
         m.Restart(prefs);
         m.On<LoginPage>();
         Assert.True(m.Ui(() => m.Get<View>("layoutRelativeContainer").IsVisible));

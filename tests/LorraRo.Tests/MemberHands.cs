@@ -33,7 +33,7 @@ public sealed class Member : IDisposable
     public void Dispose()
     {
         Host?.Dispose();
-        foreach (var f in _files) File.Delete(f);
+        foreach (var f in _files) { File.Delete(f); File.Delete(f + ".secure"); }
     }
 
     static string StartServer()

@@ -48,7 +48,7 @@ namespace LorraRo.Views
 
         public async Task<bool> CheckLoginStatus()
         {
-            if (Preferences.Get("Token", "") == "")
+            if ((await SecureStorage.GetAsync("Token") ?? "") == "")
             {
                 App.IsLoggedIn = false;
                 var loginPage = new LoginPage();
@@ -59,7 +59,7 @@ namespace LorraRo.Views
             {
                 ShowLoading(true);
                 ApiService _apiService = new ApiService();
-                var result = await _apiService.LoginDashboardAsync(Preferences.Get("Username", ""), Preferences.Get("Password", ""));
+                var result = await _apiService.LoginDashboardAsync(Preferences.Get("Username", ""), await SecureStorage.GetAsync("Password"));
                 ShowLoading(false);
                 if (result == false)
                 {

@@ -46,9 +46,9 @@ namespace LorraRo.Services
             if (jsonResponse.AccessToken != null)
             {
                 Preferences.Set("Username", username);
-                Preferences.Set("Password", password);
-                Preferences.Set("Token", jsonResponse.AccessToken);
-                Preferences.Set("RefreshToken", jsonResponse.RefreshToken.ToString() ?? "");
+                await SecureStorage.SetAsync("Password", password);
+                await SecureStorage.SetAsync("Token", jsonResponse.AccessToken);
+                await SecureStorage.SetAsync("RefreshToken", jsonResponse.RefreshToken.ToString() ?? "");
                 Preferences.Set("TokenExpire", jsonResponse.Expires);
                 App.IsLoggedIn = true;
                 await Application.Current.MainPage.Navigation.PopAsync();
@@ -76,9 +76,9 @@ namespace LorraRo.Services
             if (jsonResponse.AccessToken != null)
             {
                 Preferences.Set("Username", username);
-                Preferences.Set("Password", password);
-                Preferences.Set("Token", jsonResponse.AccessToken);
-                Preferences.Set("RefreshToken", jsonResponse.RefreshToken.ToString() ?? "");
+                await SecureStorage.SetAsync("Password", password);
+                await SecureStorage.SetAsync("Token", jsonResponse.AccessToken);
+                await SecureStorage.SetAsync("RefreshToken", jsonResponse.RefreshToken.ToString() ?? "");
                 Preferences.Set("TokenExpire", jsonResponse.Expires);
                 App.IsLoggedIn = true;
                 return true;
@@ -101,7 +101,7 @@ namespace LorraRo.Services
         public async Task<DashboardResponseModel> GetDashboardAsync()
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             string jsonContent = JsonConvert.SerializeObject(new DashboardRequestModel { UserName = Preferences.Get("Username", "") });
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/app/Dashboard");
@@ -122,7 +122,7 @@ namespace LorraRo.Services
         public async Task<PersonalTrainingPageResponseModel> GetPersonalTrainingPageInitialAsync()
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/app/PersonalTraining");
             var response = await Client.SendAsync(httpRequestMessage);
@@ -141,7 +141,7 @@ namespace LorraRo.Services
         public async Task<TrainingSlotResponseModel> GetAllPersonalSlotsFoDay(DateTime bookingDate, long trainerId)
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             string jsonContent = JsonConvert.SerializeObject(new GetAllPersonalSlotForDayRequestModel { SlotId = 0, TrainerUserId = trainerId, AreaId = 0, BalanceCapacity = 0, SlotEndTime = bookingDate, SlotStartTime = bookingDate });
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/slot/GetAllPersonalSlotsForDay");
@@ -162,7 +162,7 @@ namespace LorraRo.Services
         public async Task<SimpleResponseModel> AllocateSlotToMember(long memberId, long sessionId, int slotId)
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             string jsonContent = JsonConvert.SerializeObject(new AllocateSlotToMemberRequestModel { MemberId = memberId, SessionId = sessionId, Sold = slotId, SlotId = slotId });
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/personalTraining/AllocateSlotToMember");
@@ -176,7 +176,7 @@ namespace LorraRo.Services
         public async Task<PersonalTrainingPageResponseModel> GetGroupTrainingPageInitialAsync()
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/app/GroupTraining");
             var response = await Client.SendAsync(httpRequestMessage);
@@ -195,7 +195,7 @@ namespace LorraRo.Services
         public async Task<TrainingSlotResponseModel> GetAllGroupSlotsForDay(DateTime bookingDate, long trainerId)
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             string jsonContent = JsonConvert.SerializeObject(new GetAllPersonalSlotForDayRequestModel { SlotId = 0, TrainerUserId = trainerId, AreaId = 0, BalanceCapacity = 0, SlotEndTime = bookingDate, SlotStartTime = bookingDate });
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/slot/GetAllGroupSlotsForADay");
@@ -216,7 +216,7 @@ namespace LorraRo.Services
         public async Task<GxClassPageResponseModel> GetGxClassPageInitialAsync()
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/app/GxClass");
             var response = await Client.SendAsync(httpRequestMessage);
@@ -235,7 +235,7 @@ namespace LorraRo.Services
         public async Task<GxClassBookSlotListResponseModel> GetAllGxClassSlotsForDay(DateTime bookingDate, long memberId)
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             string jsonContent = JsonConvert.SerializeObject(new GetAllGxClassSlotForDayRequestModel { SlotId = 0, MemberId = memberId, TrainerUserId = -1, AreaId = 0, BalanceCapacity = 0, SlotEndTime = bookingDate, SlotStartTime = bookingDate });
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/slot/GetAllGxClassSlotsForADay");
@@ -256,7 +256,7 @@ namespace LorraRo.Services
         public async Task<SimpleResponseModel> AllocateGxClassSlotToMember(long memberId, int slotId)
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             string jsonContent = JsonConvert.SerializeObject(new AllocateSlotToMemberRequestModel { MemberId = memberId, Sold = slotId, SlotId = slotId });
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/GxClass/AllocateSlotToMember");
@@ -270,7 +270,7 @@ namespace LorraRo.Services
         public async Task<SimpleResponseModel> AddReferral(long memberId, string friendFullName, string friendMobileNo, string friendEmail)
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             string jsonContent = JsonConvert.SerializeObject(new AddReferralRequestModel { RefferedByMemberId = memberId, FriendFullName = friendFullName, FriendMobileNo = friendMobileNo, FriendEmail = friendEmail });
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/Member/AddReferral");
@@ -284,7 +284,7 @@ namespace LorraRo.Services
         public async Task<ReferralListResponseModel> GetAllReferral(long memberId)
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Get, CommonUtility.BaseUrl + "/api/Member/ReferralList/" + memberId);
             var response = await Client.SendAsync(httpRequestMessage);
@@ -296,7 +296,7 @@ namespace LorraRo.Services
         public async Task<SimpleResponseModel> AddFedBack(long memberId, string feedbackType, string subject, string message)
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             string jsonContent = JsonConvert.SerializeObject(new AddFeedBackRequestModel { MemberId = memberId, FeedbackType = feedbackType, Message = message, Remarks = subject });
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/Member/AddFeedback");
@@ -310,7 +310,7 @@ namespace LorraRo.Services
         public async Task<SimpleResponseModel> ForgotPasswrodValidateEmailMobile(string email, string mobileNo)
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             string jsonContent = JsonConvert.SerializeObject(new ValidateForgotPasswordRequestModel { Email = email, MobileNo = mobileNo });
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/Member/ValidateResetPassword");
@@ -324,7 +324,7 @@ namespace LorraRo.Services
         public async Task<SimpleResponseModel> UpdatePasswrod(string email, string password)
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             string jsonContent = JsonConvert.SerializeObject(new ResetPasswordRequestModel { Email = email, Password = password });
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/Account/ResetPassword");
@@ -338,7 +338,7 @@ namespace LorraRo.Services
         public async Task<SimpleResponseModel> CancelGxClassBookingForMember(long memberId, long slotId, long TxnConductionId)
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             string jsonContent = JsonConvert.SerializeObject(new CancelBookingRequestModel { MemberId = memberId, SlotId = slotId, TxnConductionId = TxnConductionId });
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/GxClass/CancelGxClassBookingForMember");
@@ -351,7 +351,7 @@ namespace LorraRo.Services
         public async Task<SimpleResponseModel> CancelPtBookingForMember(long memberId, long slotId, long TxnConductionId)
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             string jsonContent = JsonConvert.SerializeObject(new CancelBookingRequestModel { MemberId = memberId, SlotId = slotId, TxnConductionId = TxnConductionId });
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/personalTraining/CancelPtBookingForMember");
@@ -365,7 +365,7 @@ namespace LorraRo.Services
         public async Task<TrainerProfileListResponseModel> GetAllTrainerProfile()
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/Member/GetAllTrainerListByMember");
             var response = await Client.SendAsync(httpRequestMessage);
@@ -382,7 +382,7 @@ namespace LorraRo.Services
         public async Task<GetAvailableSpotWithLayoutResponseModel> GetAvailableSpotWithLayout(int SlotId, int MemberId)
         {
             Client.DefaultRequestHeaders.Authorization =
-               new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+               new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
             string jsonContent = JsonConvert.SerializeObject(new GetAvailableSpotWithLayoutRequestModel { SlotId = SlotId, MemberId = MemberId });
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/GxClass/GetAvailableSpotWithLayout/");
             httpRequestMessage.Content = new StringContent(jsonContent, Encoding.UTF8, "application/json");
@@ -402,7 +402,7 @@ namespace LorraRo.Services
         public async Task<SimpleResponseModel> AllocateSlotWithSpotToMember(long memberId, int slotId, int spotId)
         {
             Client.DefaultRequestHeaders.Authorization =
-                new AuthenticationHeaderValue("Bearer", Preferences.Get("Token", ""));
+                new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
 
             string jsonContent = JsonConvert.SerializeObject(new AllocateSlotWithSpotToMemberRequestModel { MemberId = memberId, SlotId = slotId, SpotId = spotId });
             HttpRequestMessage httpRequestMessage = new HttpRequestMessage(HttpMethod.Post, CommonUtility.BaseUrl + "/api/GxClass/AllocateSlotWithSpotToMember/");
