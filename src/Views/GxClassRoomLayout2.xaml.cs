@@ -175,21 +175,29 @@ namespace LorraRo.Views
                     string messageConfirmation = string.Format(bookClassWithSpotConfirmationText, classDesc, dateTimeStr, trainerName, spotName);
                     if (await DisplayAlert("", messageConfirmation, YES, NO))
                     {
-                        ShowLoading(true);
-                        ApiService apiService = new ApiService();
-                        SimpleResponseModel response = await apiService.AllocateSlotWithSpotToMember(gxSlotList.MemberId ?? -1, gxSlotList.SlotId ?? -1, spotId);
-                        ShowLoading(false);
-                        if (response != null)
+                        try
                         {
-                            if (response.Success == true)
+                            ShowLoading(true);
+                            ApiService apiService = new ApiService();
+                            SimpleResponseModel response = await apiService.AllocateSlotWithSpotToMember(gxSlotList.MemberId ?? -1, gxSlotList.SlotId ?? -1, spotId);
+                            ShowLoading(false);
+                            if (response != null)
                             {
-                                await this.Navigation.PushAsync(new GxClassBookingConfirmationDialogPage(gxSlotList, true));
-                            }
-                            else
-                            {
+                                if (response.Success == true)
+                                {
+                                    await this.Navigation.PushAsync(new GxClassBookingConfirmationDialogPage(gxSlotList, true));
+                                }
+                                else
+                                {
 
-                                await DisplayAlert("", response.Message, OK);
+                                    await DisplayAlert("", response.Message, OK);
+                                }
                             }
+                        }
+                        catch (Exception ex)
+                        {
+                            ShowLoading(false);
+                            await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("", ex.Message, OK);
                         }
                     }
                 }

@@ -165,20 +165,28 @@ namespace LorraRo.Views
                     if (await DisplayAlert("", bookClassWithSpotConfirmation, YES, NO))
                     {
 
-                        ShowLoading(true);
-                        ApiService service = new ApiService();
-                        var result = await service.AllocateSlotWithSpotToMember(gxSlotList.MemberId ?? -1, gxSlotList.SlotId ?? -1, spotId);
-                        ShowLoading(false);
-                        if (result != null)
+                        try
                         {
-                            if (result.Success == true)
+                            ShowLoading(true);
+                            ApiService service = new ApiService();
+                            var result = await service.AllocateSlotWithSpotToMember(gxSlotList.MemberId ?? -1, gxSlotList.SlotId ?? -1, spotId);
+                            ShowLoading(false);
+                            if (result != null)
                             {
-                                await Navigation.PushAsync(new GxClassBookingConfirmationDialogPage(gxSlotList, true));
+                                if (result.Success == true)
+                                {
+                                    await Navigation.PushAsync(new GxClassBookingConfirmationDialogPage(gxSlotList, true));
+                                }
+                                else
+                                {
+                                    await DisplayAlert("", result.Message, OK);
+                                }
                             }
-                            else
-                            {
-                                await DisplayAlert("", result.Message, OK);
-                            }
+                        }
+                        catch (Exception ex)
+                        {
+                            ShowLoading(false);
+                            await Application.Current.MainPage.DisplayAlert("", ex.Message, OK);
                         }
                     }
                 }

@@ -143,14 +143,29 @@ namespace LorraRo.Views
 
                 if (response)
                 {
-                    ShowLoading(true);
-                    ApiService apiService = new ApiService();
-                    SimpleResponseModel simpleResponseModel = await apiService.AllocateSlotWithSpotToMember(gxSlotList.MemberId ?? -1, gxSlotList.SlotId ?? -1, spotId);
-                    ShowLoading(false);
-
-                    if (simpleResponseModel != null)
+                    try
                     {
-                        await Navigation.PushAsync(new GxClassBookingConfirmationDialogPage(gxSlotList, true));
+                        ShowLoading(true);
+                        ApiService apiService = new ApiService();
+                        SimpleResponseModel simpleResponseModel = await apiService.AllocateSlotWithSpotToMember(gxSlotList.MemberId ?? -1, gxSlotList.SlotId ?? -1, spotId);
+                        ShowLoading(false);
+
+                        if (simpleResponseModel != null)
+                        {
+                            if (simpleResponseModel.Success == true)
+                            {
+                                await Navigation.PushAsync(new GxClassBookingConfirmationDialogPage(gxSlotList, true));
+                            }
+                            else
+                            {
+                                await DisplayAlert("", simpleResponseModel.Message, OK);
+                            }
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        ShowLoading(false);
+                        await App.Current.MainPage.DisplayAlert("", ex.Message, OK);
                     }
                 }
             }

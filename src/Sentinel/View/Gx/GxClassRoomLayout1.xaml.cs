@@ -160,19 +160,27 @@ namespace LorraRo.Views
 
             if (await DisplayAlert("", msg, YES, NO))
             {
-                ShowLoading(true);
-                SimpleResponseModel response = await new ApiService().AllocateSlotWithSpotToMember(gxSlotList.MemberId ?? -1, gxSlotList.SlotId ?? -1, spotId);
-                ShowLoading(false);
-                if (response != null)
+                try
                 {
-                    if (response.Success == true)
+                    ShowLoading(true);
+                    SimpleResponseModel response = await new ApiService().AllocateSlotWithSpotToMember(gxSlotList.MemberId ?? -1, gxSlotList.SlotId ?? -1, spotId);
+                    ShowLoading(false);
+                    if (response != null)
                     {
-                        await Navigation.PushAsync(new GxClassBookingConfirmationDialogPage(this.gxSlotList, true));
+                        if (response.Success == true)
+                        {
+                            await Navigation.PushAsync(new GxClassBookingConfirmationDialogPage(this.gxSlotList, true));
+                        }
+                        else
+                        {
+                            await DisplayAlert("", response.Message, OK);
+                        }
                     }
-                    else
-                    {
-                        await DisplayAlert("", response.Message, OK);
-                    }
+                }
+                catch (Exception ex)
+                {
+                    ShowLoading(false);
+                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("", ex.Message, OK);
                 }
             }
         }
