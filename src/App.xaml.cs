@@ -32,7 +32,7 @@ namespace LorraRo
                 Xamarin.Forms.DataGrid.DataGridComponent.Init();
                 LoadApplicationPropertiesFromMemory();
                 var DefaultCalanderStyle = new CalendarStyle();
-                DefaultCalanderStyle.MonthLabelFormat = "MMMM dd, yyyyy";
+                DefaultCalanderStyle.MonthLabelFormat = "MMMM dd, yyyy";
                 DefaultCalanderStyle.SelectedMonthTextColor = Color.FromHex("#165C77");
                 DefaultCalanderStyle.MonthHeaderSize = 35;
                 DefaultCalanderStyle.MonthLabelFontColor = Color.FromHex("#4A4A4A");

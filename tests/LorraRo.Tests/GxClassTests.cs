@@ -52,6 +52,7 @@ public class GxClassTests
     {
         using var m = OpenClasses();
         SelectClass(m, 1, "Yoga Flow");
+        Assert.Equal(FlowDirection.LeftToRight, m.Ui(() => m.Page.FlowDirection));
         Assert.Equal("Yoga Flow", m.Text("lblGxClassDescription"));
         Assert.Equal("By Daniel Moreau", m.Text("lblGxClassTrainerName"));
         Assert.Equal("A calm all-levels flow for strength and flexibility.", m.Text("lblGxClassShortDescription"));
@@ -97,16 +98,28 @@ public class GxClassTests
         m.On<GxClassBookingConfirmationPage>();
     }
 
+    [Fact] // job 12: the class calendar opened with a training session starts on today, and keeps it when the selection is cleared
+    public void BookClassCalendar_StartsOnToday_KeepsItWhenSelectionCleared()
+    {
+        using var m = OpenClasses();
+        m.Ui(() => m.Page.Navigation.PushAsync(new GxClassBookPage(new ResponseModels.LastTrainingSession())));
+        m.Idle();
+        var today = LorraRo.Services.CommonUtility.GetDisplayDate(DateTime.Now);
+        Assert.Equal(today, m.Text("lblSelectedDate"));
+        m.Select("CalendarViewList", null);
+        Assert.Equal(today, m.Text("lblSelectedDate"));
+    }
+
     static List<(ImageButton Button, int Id, string Source)> Spots(Member m) => m.Ui(() => Xamarin.Forms.Platform.Host.Descendants(m.Page)
         .OfType<ImageButton>().Where(b => Xamarin.Forms.Platform.Host.NameOf(b) != null) // (the unnamed one is the trainer's place)
         .Select(b => (b, Convert.ToInt32(b.CommandParameter), b.Source.ToString())).ToList());
 
     [Theory] // job 13, on each of the four layouts: the spots, the taken one marked and refused, a free one booked
-    [InlineData(1, "Zumba Party", typeof(GxClassRoomLayout), 12, 6, 17, 0)]     // Layout A4 B4 C4, B2 taken
-    [InlineData(1, "Spin Cycle", typeof(GxClassRoomLayout1), 19, 2, 19, 0)]     // Layout1 A11 B8, A2 taken
-    [InlineData(2, "Reformer Pilates", typeof(GxClassRoomLayout2), 14, 10, 10, 0)] // Layout2 A7 B7, B3 taken
-    [InlineData(2, "Boxing Circuit", typeof(GxClassRoomLayout3), 10, 1, 12, 0)]  // Layout3 A6 B4, A1 taken
-    public void BookClassOnSpot_BooksAFreeSpot_RefusesATakenOne(int day, string className, Type layout, int spotCount, int takenId, int hour, int minute)
+    [InlineData(1, "Zumba Party", typeof(GxClassRoomLayout), 12, 6, 17, 0, "mona", "mona1234")]     // Layout A4 B4 C4, B2 taken
+    [InlineData(1, "Spin Cycle", typeof(GxClassRoomLayout1), 19, 2, 19, 0, "mona", "mona1234")]     // Layout1 A11 B8, A2 taken
+    [InlineData(2, "Reformer Pilates", typeof(GxClassRoomLayout2), 14, 10, 10, 0, "ali", "ali12345")] // Layout2 A7 B7, B3 taken
+    [InlineData(2, "Boxing Circuit", typeof(GxClassRoomLayout3), 10, 1, 12, 0, "mona", "mona1234")]  // Layout3 A6 B4, A1 taken
+    public void BookClassOnSpot_BooksAFreeSpot_RefusesATakenOne(int day, string className, Type layout, int spotCount, int takenId, int hour, int minute, string rival, string rivalPassword)
     {
         using var m = OpenClasses();
         SelectClass(m, day, className);
@@ -122,7 +135,28 @@ public class GxClassTests
         Assert.StartsWith("Spot already booked", m.Answer("Ok"));
         Assert.Equal(layout, m.Page.GetType());
 
+        // a spot another member takes after the layout was shown: the server's refusal, still on the layout
+        var lost = spots.Last(s => s.Id != takenId);
+        var slot = m.Api(rival, rivalPassword, "/api/slot/GetAllGxClassSlotsForADay", new { SlotStartTime = DateTime.Today.AddDays(day) })
+            .GetProperty("ResultList").EnumerateArray().First(s => s.GetProperty("ClassDescription").GetString() == className);
+        m.Api(rival, rivalPassword, "/api/GxClass/AllocateSlotWithSpotToMember/", new { SlotId = slot.GetProperty("SlotId").GetInt64(), SpotId = lost.Id });
+        m.Ui(() => { lost.Button.SendClicked(); return 0; });
+        m.Idle();
+        m.Answer("Yes");
+        Assert.Equal("Spot already booked", m.Answer());
+        Assert.Equal(layout, m.Page.GetType());
+
+        // the server out of reach: the error, the loading overlay gone, still on the layout
         var free = spots.First(s => s.Id != takenId);
+        LorraRo.Services.CommonUtility.BaseUrl = "http://127.0.0.1:9";
+        m.Ui(() => { free.Button.SendClicked(); return 0; });
+        m.Idle();
+        m.Answer("Yes");
+        Assert.NotEmpty(m.Answer());
+        Assert.False(m.Ui(() => m.Get<View>("LoadingForm").IsVisible));
+        Assert.Equal(layout, m.Page.GetType());
+        LorraRo.Services.CommonUtility.BaseUrl = m.Url;
+
         m.Ui(() => { free.Button.SendClicked(); return 0; });
         m.Idle();
         Assert.Contains(className, m.Answer("Yes"));

@@ -34,6 +34,7 @@ namespace LorraRo.Views
         {
             InitializeComponent();
             SetLabels();
+            selectedCalendarDate = DateTime.Now;
         }
 
         protected override void OnAppearing()
@@ -59,6 +60,7 @@ namespace LorraRo.Views
 
             if (previousSelection != null) { previousSelection.IsSelected = false; }
             if (currentSelection != null) { currentSelection.IsSelected = true; }
+            if (currentSelection == null) { return; }
             selectedCalendarDate = Convert.ToDateTime(currentSelection.DayDateTime);
 
             lblSelectedDate.Text = CommonUtility.GetDisplayDate(Convert.ToDateTime(currentSelection.DayDateTime));

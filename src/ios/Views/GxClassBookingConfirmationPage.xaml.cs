@@ -168,7 +168,7 @@ namespace LorraRo.Views
             else
             {
                 //Temporary change flow direction to support EN
-                FlowDirection = FlowDirection.RightToLeft;
+                FlowDirection = FlowDirection.LeftToRight;
                 Title = LanguageUtility.BookClass_en;
                 btnBookGxSession.Text = LanguageUtility.Book_en;
                 btnBookGxSessionDisabled.Text = LanguageUtility.Book_en;

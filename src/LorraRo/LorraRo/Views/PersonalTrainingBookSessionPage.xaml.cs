@@ -57,6 +57,10 @@ namespace LorraRo.Views
             {
                 currentCalendarDate.IsSelected = true;
             }
+            else
+            {
+                return;
+            }
             selectedCalendarDate = Convert.ToDateTime(currentCalendarDate.DayDateTime);
             lblSelectedDate.Text = LorraRo.Services.CommonUtility.GetDisplayDate(Convert.ToDateTime(currentCalendarDate.DayDateTime));
             FillSlotData();
