@@ -77,15 +77,21 @@ namespace LorraRo
 
         protected async override void OnStart()
         {
-            AppCenter.Start();
-            if (NetworkHelper.IsConnected)
+            try
             {
-                GetStaticTranslationsRequest request = new GetStaticTranslationsRequest();
-                var data = await ApiService.Current.GetStaticTranslations(request);
-                if (data.Response != null && data.Response.Count > 0)
+                AppCenter.Start();
+                if (NetworkHelper.IsConnected)
                 {
-                    MessagingCenter.Send(new Views.DashboardPage(), "MappedTranslation", data.Response);
+                    GetStaticTranslationsRequest request = new GetStaticTranslationsRequest();
+                    var data = await ApiService.Current.GetStaticTranslations(request);
+                    if (data.Response != null && data.Response.Count > 0)
+                    {
+                        MessagingCenter.Send(new Views.DashboardPage(), "MappedTranslation", data.Response);
+                    }
                 }
+            }
+            catch (Exception)
+            {
             }
         }
 

@@ -39,29 +39,37 @@ namespace LorraRo.Views
         }
         private async void OnLogin_Clicked(object sender, EventArgs e)
         {
-            ShowLoading(true);
-            var apiservice = new ApiService();
-            var isValidLogin = await apiservice.LoginDashboardAsync(txtUserName.Text, txtPassword.Text);
-            ShowLoading(false);
-            if (isValidLogin == true)
+            try
             {
-                App.IsLoggedIn = true;
-                await GetInitialData();
-
-                if (LoginSucceeded!=null)
+                ShowLoading(true);
+                var apiservice = new ApiService();
+                var isValidLogin = await apiservice.LoginDashboardAsync(txtUserName.Text, txtPassword.Text);
+                ShowLoading(false);
+                if (isValidLogin == true)
                 {
-                    //Pop login page off the Stack to return to landing page
-                    await Navigation.PopToRootAsync();
-                    LoginSucceeded(this, EventArgs.Empty);
+                    App.IsLoggedIn = true;
+                    await GetInitialData();
+
+                    if (LoginSucceeded!=null)
+                    {
+                        //Pop login page off the Stack to return to landing page
+                        await Navigation.PopToRootAsync();
+                        LoginSucceeded(this, EventArgs.Empty);
+                    }
+                    else
+                        Application.Current.MainPage = new AppShell();
+
+
                 }
                 else
-                    Application.Current.MainPage = new AppShell();
-
-
+                {
+                    await Application.Current.MainPage.DisplayAlert("", "Invalid username or password", "Ok");
+                }
             }
-            else
+            catch (Exception ex)
             {
-                await Application.Current.MainPage.DisplayAlert("", "Invalid username or password", "Ok");
+                ShowLoading(false);
+                await Application.Current.MainPage.DisplayAlert("", ex.Message, "Ok");
             }
         }
 
@@ -70,15 +78,22 @@ namespace LorraRo.Views
             if ((await SecureStorage.GetAsync("Token") ?? "") != "")
             {
                 layoutRelativeContainer.IsVisible = false;
-                var apiservice = new ApiService();
-                var isValidLogin = await apiservice.LoginDashboardAsync(Preferences.Get("Username",""), await SecureStorage.GetAsync("Password"));
-                if (isValidLogin == true)
+                try
                 {
-                    Application.Current.MainPage = new AppShell();
+                    var apiservice = new ApiService();
+                    var isValidLogin = await apiservice.LoginDashboardAsync(Preferences.Get("Username",""), await SecureStorage.GetAsync("Password"));
+                    if (isValidLogin == true)
+                    {
+                        Application.Current.MainPage = new AppShell();
                     
+                    }
+                    else
+                        layoutRelativeContainer.IsVisible = true;
                 }
-                else
+                catch (Exception)
+                {
                     layoutRelativeContainer.IsVisible = true;
+                }
             }
             Shell.SetTabBarIsVisible(this, false);
             Shell.SetNavBarIsVisible(this, false);

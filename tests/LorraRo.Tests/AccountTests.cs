@@ -102,6 +102,24 @@ public class AccountTests
         Assert.Equal("Sara Haddad", m.Text("lblMemberFullNameValue"));
     }
 
+    [Fact] // jobs 3 and 4 with the server out of reach: the error or the Login page, not a crash
+    public void ServerOutOfReach_DashboardStartAndLogin_DoNotCrash()
+    {
+        var prefs = TempPrefs();
+        using var m = new Member(prefs);
+        m.Login("sara", "sara1234");
+        CommonUtility.BaseUrl = Member.OutOfReach;
+        m.Tab("Request");
+        m.Tab("Dashboard");
+        Assert.NotEmpty(m.Answer());
+        m.On<DashboardPage>();
+        m.Restart(prefs, Member.OutOfReach);
+        Assert.True(m.Ui(() => m.Get<View>("layoutRelativeContainer").IsVisible));
+        m.Login("sara", "sara1234");
+        Assert.NotEmpty(m.Answer());
+        m.On<LoginPage>();
+    }
+
     [Fact] // job 21
     public async Task Logout_ShowsLogin_AndNewStartStaysThere()
     {

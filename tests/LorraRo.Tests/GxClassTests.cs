@@ -148,7 +148,7 @@ public class GxClassTests
 
         // the server out of reach: the error, the loading overlay gone, still on the layout
         var free = spots.First(s => s.Id != takenId);
-        LorraRo.Services.CommonUtility.BaseUrl = "http://127.0.0.1:9";
+        LorraRo.Services.CommonUtility.BaseUrl = Member.OutOfReach;
         m.Ui(() => { free.Button.SendClicked(); return 0; });
         m.Idle();
         m.Answer("Yes");

@@ -13,22 +13,24 @@ namespace LorraRo.Tests;
 public sealed class Member : IDisposable
 {
     public readonly string Url = StartServer();
+    /// <summary>An address where no server answers (the discard port on loopback).</summary>
+    public const string OutOfReach = "http://127.0.0.1:9";
     public Host Host { get; private set; }
 
     readonly HashSet<string> _files = new();
     public Member(string preferencesFile = null) => Start(preferencesFile);
 
-    public void Start(string preferencesFile = null)
+    public void Start(string preferencesFile = null, string url = null)
     {
-        Environment.SetEnvironmentVariable("LORRARO_API_URL", Url);
-        CommonUtility.BaseUrl = Url;
+        Environment.SetEnvironmentVariable("LORRARO_API_URL", url ?? Url);
+        CommonUtility.BaseUrl = url ?? Url;
         if (preferencesFile != null) _files.Add(preferencesFile);
         Host = Host.Start(() => new App(), preferencesFile);
         Idle();
     }
 
     /// <summary>Closes the app and starts it again (a new start of the phone app).</summary>
-    public void Restart(string preferencesFile) { Host.Dispose(); Start(preferencesFile); }
+    public void Restart(string preferencesFile, string url = null) { Host.Dispose(); Start(preferencesFile, url); }
 
     public void Dispose()
     {

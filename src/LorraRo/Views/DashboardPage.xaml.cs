@@ -57,15 +57,23 @@ namespace LorraRo.Views
             }
             else
             {
-                ShowLoading(true);
-                ApiService _apiService = new ApiService();
-                var result = await _apiService.LoginDashboardAsync(Preferences.Get("Username", ""), await SecureStorage.GetAsync("Password"));
-                ShowLoading(false);
-                if (result == false)
+                try
                 {
-                    await Navigation.PushAsync(new LoginPage());
+                    ShowLoading(true);
+                    ApiService _apiService = new ApiService();
+                    var result = await _apiService.LoginDashboardAsync(Preferences.Get("Username", ""), await SecureStorage.GetAsync("Password"));
+                    ShowLoading(false);
+                    if (result == false)
+                    {
+                        await Navigation.PushAsync(new LoginPage());
+                    }
+                    await GetInitialData();
                 }
-                await GetInitialData();
+                catch (Exception ex)
+                {
+                    ShowLoading(false);
+                    await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("", ex.Message, "Ok");
+                }
             }
             return true;
         }
