@@ -85,7 +85,8 @@ namespace Xamarin.Forms.Platform
         /// <summary>
         /// Starts the UI thread, makes the app on it with <paramref name="create"/>, sends OnStart and shows MainPage
         /// (its OnAppearing). Preferences are kept in <paramref name="preferencesFile"/> (JSON, read now and written on
-        /// every change) and SecureStorage in that path with ".secure" added, or in memory when it is null. Call WaitIdle() next to let OnStart/OnAppearing work finish.
+        /// every change) and SecureStorage in that path with ".secure" added, or in memory when it is null. Call WaitIdle()
+        /// next to let OnStart/OnAppearing work finish.
         /// </summary>
         public static Host Start(Func<Application> create, string preferencesFile = null)
         {
