@@ -9,7 +9,7 @@ using System.Collections.Generic;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Sentinel.Helpers;
+using Microsoft.AppCenter;
 using Syncfusion.SfCalendar.XForms;
 using System.Globalization;
 
