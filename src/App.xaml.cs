@@ -28,24 +28,24 @@ namespace LorraRo
                 Syncfusion.Licensing.SyncfusionLicenseProvider.RegisterLicense(result);
                 Xamarin.Essentials.VersionTracking.Track();
                 InitializeComponent();
-                CheckPermissionlens();
+                CheckPermissions();
                 Xamarin.Forms.DataGrid.DataGridComponent.Init();
                 LoadApplicationPropertiesFromMemory();
-                var DefaultCalanderStyle = new CalendarStyle();
-                DefaultCalanderStyle.MonthLabelFormat = "MMMM dd, yyyy";
-                DefaultCalanderStyle.SelectedMonthTextColor = Color.FromHex("#165C77");
-                DefaultCalanderStyle.MonthHeaderSize = 35;
-                DefaultCalanderStyle.MonthLabelFontColor = Color.FromHex("#4A4A4A");
-                DefaultCalanderStyle.AmPmLabelFontColor = Color.FromHex("#4A4A4A");
-                DefaultCalanderStyle.SelectedLabelColor = Color.White;
-                DefaultCalanderStyle.AmPmLabelFormat = "MMMM yyyy";
-                DefaultCalanderStyle.AmPmLabelSize = 50;
-                DefaultCalanderStyle.MonthHeaderFontSize = 18;
-                DefaultCalanderStyle.SelectionPressedBackgroundColor = Color.FromHex("#165C77");
-                DefaultCalanderStyle.SelectionRadius = 8;
-                DefaultCalanderStyle.SelectionPressedTextColor = Color.White;
-                DefaultCalanderStyle.InactiveDatesTextColor = Color.Transparent;
-                SfCalendar.DefaultStyle = DefaultCalanderStyle;
+                var DefaultCalendarStyle = new CalendarStyle();
+                DefaultCalendarStyle.MonthLabelFormat = "MMMM dd, yyyy";
+                DefaultCalendarStyle.SelectedMonthTextColor = Color.FromHex("#165C77");
+                DefaultCalendarStyle.MonthHeaderSize = 35;
+                DefaultCalendarStyle.MonthLabelFontColor = Color.FromHex("#4A4A4A");
+                DefaultCalendarStyle.AmPmLabelFontColor = Color.FromHex("#4A4A4A");
+                DefaultCalendarStyle.SelectedLabelColor = Color.White;
+                DefaultCalendarStyle.AmPmLabelFormat = "MMMM yyyy";
+                DefaultCalendarStyle.AmPmLabelSize = 50;
+                DefaultCalendarStyle.MonthHeaderFontSize = 18;
+                DefaultCalendarStyle.SelectionPressedBackgroundColor = Color.FromHex("#165C77");
+                DefaultCalendarStyle.SelectionRadius = 8;
+                DefaultCalendarStyle.SelectionPressedTextColor = Color.White;
+                DefaultCalendarStyle.InactiveDatesTextColor = Color.Transparent;
+                SfCalendar.DefaultStyle = DefaultCalendarStyle;
                 SfCalendar.DefaultHeaderHeight = 30;
             }
             catch (Exception ex)
@@ -103,7 +103,7 @@ namespace LorraRo
         {
             try
             {
-                CheckPermissionlens();
+                CheckPermissions();
                 AppCenter.Start();
             }
             catch (Exception)
@@ -137,7 +137,7 @@ namespace LorraRo
                 LocalizationResourceManager.Instance.SetCulture(new CultureInfo("ar"));
         }
 
-        public void CheckPermissionlens()
+        public void CheckPermissions()
         {
             CameraHelpers Camerahelper = new CameraHelpers();
             Camerahelper.CameraPermission();

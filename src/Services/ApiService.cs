@@ -138,7 +138,7 @@ namespace LorraRo.Services
             }
         }
 
-        public async Task<TrainingSlotResponseModel> GetAllPersonalSlotsFoDay(DateTime bookingDate, long trainerId)
+        public async Task<TrainingSlotResponseModel> GetAllPersonalSlotsForDay(DateTime bookingDate, long trainerId)
         {
             Client.DefaultRequestHeaders.Authorization =
                 new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
@@ -293,7 +293,7 @@ namespace LorraRo.Services
             return jsonResponse;
         }
 
-        public async Task<SimpleResponseModel> AddFedBack(long memberId, string feedbackType, string subject, string message)
+        public async Task<SimpleResponseModel> AddFeedBack(long memberId, string feedbackType, string subject, string message)
         {
             Client.DefaultRequestHeaders.Authorization =
                 new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
@@ -307,7 +307,7 @@ namespace LorraRo.Services
             return jsonResponse;
         }
 
-        public async Task<SimpleResponseModel> ForgotPasswrodValidateEmailMobile(string email, string mobileNo)
+        public async Task<SimpleResponseModel> ForgotPasswordValidateEmailMobile(string email, string mobileNo)
         {
             Client.DefaultRequestHeaders.Authorization =
                 new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));
@@ -321,7 +321,7 @@ namespace LorraRo.Services
             return jsonResponse;
         }
 
-        public async Task<SimpleResponseModel> UpdatePasswrod(string email, string password)
+        public async Task<SimpleResponseModel> UpdatePassword(string email, string password)
         {
             Client.DefaultRequestHeaders.Authorization =
                 new AuthenticationHeaderValue("Bearer", await SecureStorage.GetAsync("Token"));

@@ -33,7 +33,7 @@ namespace LorraRo.Views
             ShowLoading(true);
 
             ApiService apiService = new ApiService();
-            SimpleResponseModel response = await apiService.ForgotPasswrodValidateEmailMobile(txtRegisteredEmail.Text, txtRegisteredMobileNo.Text);
+            SimpleResponseModel response = await apiService.ForgotPasswordValidateEmailMobile(txtRegisteredEmail.Text, txtRegisteredMobileNo.Text);
 
             ShowLoading(false);
             Shell.SetTabBarIsVisible(this, false);

@@ -55,7 +55,7 @@ namespace LorraRo.Views
             }
             ShowLoading(true);
             ApiService objApiService = new ApiService();
-            var response = await objApiService.UpdatePasswrod(lblRegisteredEmail.Text, txtPassword.Text);
+            var response = await objApiService.UpdatePassword(lblRegisteredEmail.Text, txtPassword.Text);
             ShowLoading(false);
             Shell.SetTabBarIsVisible(this, false);
             if (response != null)

@@ -11,27 +11,27 @@ namespace LorraRo.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class GxClassBookingConfirmationDialogPage : ContentPage
     {
-        GxSlotList gGxSlotList;
+        GxSlotList gxSlotList;
         bool isSpot;
         public GxClassBookingConfirmationDialogPage()
         {
             InitializeComponent();
             SetLabels();
         }
-        public GxClassBookingConfirmationDialogPage(GxSlotList gGxSlotList)
+        public GxClassBookingConfirmationDialogPage(GxSlotList gxSlotList)
         {
             InitializeComponent();
             SetLabels();
-            this.gGxSlotList = gGxSlotList;
-            imgGxClassImage.Source = this.gGxSlotList.ItemImageName;
+            this.gxSlotList = gxSlotList;
+            imgGxClassImage.Source = this.gxSlotList.ItemImageName;
         }
 
-        public GxClassBookingConfirmationDialogPage(GxSlotList gGxSlotList, bool isSpot)
+        public GxClassBookingConfirmationDialogPage(GxSlotList gxSlotList, bool isSpot)
         {
             InitializeComponent();
             SetLabels();
-            this.gGxSlotList = gGxSlotList;
-            imgGxClassImage.Source = this.gGxSlotList.ItemImageName;
+            this.gxSlotList = gxSlotList;
+            imgGxClassImage.Source = this.gxSlotList.ItemImageName;
             this.isSpot = isSpot;
         }
 
@@ -47,14 +47,14 @@ namespace LorraRo.Views
 
         private async void Button_Clicked(object sender, EventArgs e)
         {
-            int x = 3;
+            int backCount = 3;
 
             if (isSpot)
             {
-                x = 4;
+                backCount = 4;
             }
 
-            for (int i = 1; i < x; i++)
+            for (int i = 1; i < backCount; i++)
             {
                 Navigation.RemovePage(Navigation.NavigationStack[Navigation.NavigationStack.Count - 2]);
             }

@@ -25,11 +25,11 @@ namespace LorraRo.Views
             InitializeComponent();
             SetLabels();
         }
-        public GxClassBookingConfirmationPage(GxSlotList gGxSlotList)
+        public GxClassBookingConfirmationPage(GxSlotList gxSlotList)
         {
             InitializeComponent();
             SetLabels();
-            gxSlotList = gGxSlotList;
+            this.gxSlotList = gxSlotList;
             imgGxClassImage.Source = gxSlotList.ItemImageName;
             lblGxClassTime.Text = CommonUtility.GetDisplayDateTime(gxSlotList.SlotStartTime);
             lblGxClassDescription.Text = gxSlotList.ClassDescription;

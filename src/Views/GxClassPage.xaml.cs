@@ -28,7 +28,7 @@ namespace LorraRo.Views
             Shell.SetTabBarIsVisible(this, false);
             Title = "Gx Class";
             SetLabels();
-            InitailLoad();
+            InitialLoad();
             viewUpcoming.IsVisible = true;
             viewBooked.IsVisible = false;
         }
@@ -38,29 +38,29 @@ namespace LorraRo.Views
             await Navigation.PushAsync(new GxClassBookPage());
         }
 
-        public async void InitailLoad()
+        public async void InitialLoad()
         {
             try{
                 lblNoRecordFound1.IsVisible = false;
                 lblNoRecordFound2.IsVisible = false;
                 ShowLoading(true);
                 ApiService serv = new ApiService();
-                GxClassPageResponseModel gxspace = await serv.GetGxClassPageInitialAsync();
+                GxClassPageResponseModel response = await serv.GetGxClassPageInitialAsync();
                 ShowLoading(false);
-                if (gxspace != null)
+                if (response != null)
                 {
-                    if(gxspace.Success == true){
-                        gxClassListUpcoming = gxspace.GxClassListUpcoming;
+                    if(response.Success == true){
+                        gxClassListUpcoming = response.GxClassListUpcoming;
                         // update labels in upcomingList
                         foreach(GxClassListUpcoming s in gxClassListUpcoming){
                             s.CancelButtonText = CancelButtonText;
                         }
-                        GxClassBookedList.ItemsSource = gxspace.GxClassListPrevious;
+                        GxClassBookedList.ItemsSource = response.GxClassListPrevious;
                         GxClassUpcomingList.ItemsSource = gxClassListUpcoming;
-                        if(gxspace.GxClassListUpcoming.Count() == 0){
+                        if(response.GxClassListUpcoming.Count() == 0){
                             lblNoRecordFound2.IsVisible = true;
                         }
-                        if(gxspace.GxClassListPrevious.Count() == 0){
+                        if(response.GxClassListPrevious.Count() == 0){
                             lblNoRecordFound1.IsVisible = true;
                         }
                         Shell.SetTabBarIsVisible(this, false);
@@ -92,7 +92,7 @@ namespace LorraRo.Views
                             if(res.Success == true){
                                 await Application.Current.MainPage.DisplayAlert("", res.Message, "Ok");
                                 // get latest list of upcoming and previous sessions now
-                                InitailLoad();
+                                InitialLoad();
                             }else{
                                 await Application.Current.MainPage.DisplayAlert("", res.Message, "Ok");
                             }

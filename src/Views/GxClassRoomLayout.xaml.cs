@@ -24,14 +24,14 @@ namespace LorraRo.Views
             InitializeComponent();
         }
 
-        public GxClassRoomLayout(GxSlotList gGxSlotList)
+        public GxClassRoomLayout(GxSlotList gxSlotList)
         {
             InitializeComponent();
-            gxSlotList = gGxSlotList;
-            InitailLoad();
+            this.gxSlotList = gxSlotList;
+            InitialLoad();
         }
 
-        public async void InitailLoad()
+        public async void InitialLoad()
         {
             try
             {
@@ -41,8 +41,8 @@ namespace LorraRo.Views
                 pnlContainerWidth.WidthRequest = screenWidth;
 
                 ShowLoading(true);
-                ApiService sentinelService = new ApiService();
-                GetAvailableSpotWithLayoutResponseModel getAvailableSpotWithLayoutResponseModel = await sentinelService.GetAvailableSpotWithLayout(gxSlotList.SlotId ?? -1, gxSlotList.MemberId ?? -1);
+                ApiService apiService = new ApiService();
+                GetAvailableSpotWithLayoutResponseModel getAvailableSpotWithLayoutResponseModel = await apiService.GetAvailableSpotWithLayout(gxSlotList.SlotId ?? -1, gxSlotList.MemberId ?? -1);
                 ShowLoading(false);
 
                 if (getAvailableSpotWithLayoutResponseModel != null)
@@ -138,8 +138,8 @@ namespace LorraRo.Views
             }
             else
             {
-                string confimrationMessage = string.Format(bookClassWithSpotConfirmationText, className, classStartTime, trainerName, spotName);
-                bool response = await DisplayAlert("", confimrationMessage, YES, NO);
+                string confirmationMessage = string.Format(bookClassWithSpotConfirmationText, className, classStartTime, trainerName, spotName);
+                bool response = await DisplayAlert("", confirmationMessage, YES, NO);
 
                 if (response)
                 {

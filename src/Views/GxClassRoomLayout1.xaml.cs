@@ -29,14 +29,14 @@ namespace LorraRo.Views
             InitializeComponent();
         }
 
-        public GxClassRoomLayout1(GxSlotList gGxSlotList)
+        public GxClassRoomLayout1(GxSlotList gxSlotList)
         {
             InitializeComponent();
-            this.gxSlotList = gGxSlotList;
-            InitailLoad();
+            this.gxSlotList = gxSlotList;
+            InitialLoad();
         }
 
-        public async void InitailLoad()
+        public async void InitialLoad()
         {
             try
             {

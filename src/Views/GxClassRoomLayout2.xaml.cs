@@ -24,13 +24,13 @@ namespace LorraRo.Views
             InitializeComponent();
             
         }
-        public GxClassRoomLayout2(GxSlotList gGxSlotList)
+        public GxClassRoomLayout2(GxSlotList gxSlotList)
         {
             InitializeComponent();
-            gxSlotList = gGxSlotList;
-            InitailLoad();
+            this.gxSlotList = gxSlotList;
+            InitialLoad();
         }
-        public async void InitailLoad()
+        public async void InitialLoad()
         {
             try
             {

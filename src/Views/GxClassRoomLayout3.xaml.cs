@@ -19,15 +19,15 @@ namespace LorraRo.Views
         {
             InitializeComponent();
         }
-        public GxClassRoomLayout3(GxSlotList gGxSlotList)
+        public GxClassRoomLayout3(GxSlotList gxSlotList)
         {
             InitializeComponent();
-            gxSlotList = gGxSlotList;
-            InitailLoad();
+            this.gxSlotList = gxSlotList;
+            InitialLoad();
         }
 
 
-        public async void InitailLoad()
+        public async void InitialLoad()
         {
             try
             {

@@ -104,25 +104,25 @@ namespace LorraRo.Views
             {
                 ShowLoading(true);
                 var apiService = new ApiService();
-                var myobj = await apiService.GetDashboardAsync();
+                var dashboard = await apiService.GetDashboardAsync();
                 ShowLoading(false);
-                if (myobj != null)
+                if (dashboard != null)
                 {
-                    Preferences.Set("MemberName", myobj.MelviRaMemberDetailResult.FullName);
-                    Preferences.Set("MembershipNo", myobj.MelviRaMemberDetailResult.MembershipNo);
-                    Preferences.Set("PlanName", myobj.MelviRaMemberDetailResult.PlanDescription);
-                    Preferences.Set("EndDate", "" +myobj.MelviRaMemberDetailResult.EndDate);
+                    Preferences.Set("MemberName", dashboard.MelviRaMemberDetailResult.FullName);
+                    Preferences.Set("MembershipNo", dashboard.MelviRaMemberDetailResult.MembershipNo);
+                    Preferences.Set("PlanName", dashboard.MelviRaMemberDetailResult.PlanDescription);
+                    Preferences.Set("EndDate", "" +dashboard.MelviRaMemberDetailResult.EndDate);
 
-                    Preferences.Set("HostName", myobj.MemberHostDetail.HostName);
-                    Preferences.Set("HostEmail", myobj.MemberHostDetail.Email);
-                    Preferences.Set("HostMobile", myobj.MemberHostDetail.MobileNo);
+                    Preferences.Set("HostName", dashboard.MemberHostDetail.HostName);
+                    Preferences.Set("HostEmail", dashboard.MemberHostDetail.Email);
+                    Preferences.Set("HostMobile", dashboard.MemberHostDetail.MobileNo);
 
-                    Preferences.Set("MemberId", myobj.MelviRaMemberDetailResult.Id == null ? -1 : (long)myobj.MelviRaMemberDetailResult.Id);
-                    Preferences.Set("HomeLocationId", myobj.MelviRaMemberDetailResult.LocationId == null ? -1 : (long)myobj.MelviRaMemberDetailResult.LocationId);
-                    Preferences.Set("MemberName", myobj.MelviRaMemberDetailResult.FullName);
-                    Preferences.Set("MemberEmail", myobj.MelviRaMemberDetailResult.Email);
+                    Preferences.Set("MemberId", dashboard.MelviRaMemberDetailResult.Id == null ? -1 : (long)dashboard.MelviRaMemberDetailResult.Id);
+                    Preferences.Set("HomeLocationId", dashboard.MelviRaMemberDetailResult.LocationId == null ? -1 : (long)dashboard.MelviRaMemberDetailResult.LocationId);
+                    Preferences.Set("MemberName", dashboard.MelviRaMemberDetailResult.FullName);
+                    Preferences.Set("MemberEmail", dashboard.MelviRaMemberDetailResult.Email);
 
-                    var sliders= myobj.SliderImages.Select(x => x.SliderImagePath).ToList();
+                    var sliders= dashboard.SliderImages.Select(x => x.SliderImagePath).ToList();
                     DashboardPage.sliders = sliders;
                     }
                 return true;

@@ -72,7 +72,7 @@ namespace LorraRo.Views
                 lblNoRecordFound.IsVisible = false;
                 ShowLoading(true);
                 LorraRo.Services.ApiService service = new LorraRo.Services.ApiService();
-                var result = await service.GetAllPersonalSlotsFoDay(selectedCalendarDate, lastTrainingSession.TrainerId ?? -1);
+                var result = await service.GetAllPersonalSlotsForDay(selectedCalendarDate, lastTrainingSession.TrainerId ?? -1);
                 ShowLoading(false);
                 if (result != null)
                 {

@@ -20,10 +20,10 @@ namespace LorraRo.Views
             base.OnAppearing();
             Shell.SetTabBarIsVisible(this, false);
             SetLabels();
-            InitailLoad();
+            InitialLoad();
         }
 
-        public async void InitailLoad()
+        public async void InitialLoad()
         {
             try
             {

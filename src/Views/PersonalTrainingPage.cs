@@ -31,7 +31,7 @@ namespace LorraRo.Views
 			SetLabels();
 
 			var value = DeviceDisplay.MainDisplayInfo;
-			InitailLoad();
+			InitialLoad();
 			viewUpcoming.IsVisible = true;
 			viewPrevious.IsVisible = false;
 		}
@@ -54,7 +54,7 @@ namespace LorraRo.Views
 			}
 		}
 
-		public async void InitailLoad()
+		public async void InitialLoad()
 		{
 			try
 			{
@@ -171,7 +171,7 @@ namespace LorraRo.Views
 							if (result.Success.GetValueOrDefault())
 							{
 								await Xamarin.Forms.Application.Current.MainPage.DisplayAlert("", result.Message, "Ok");
-								InitailLoad();
+								InitialLoad();
 							}
 							else
 							{

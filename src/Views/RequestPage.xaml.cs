@@ -46,9 +46,9 @@ namespace LorraRo.Views
 
             ShowLoading(true);
 
-            ApiService s = new ApiService();
+            ApiService apiService = new ApiService();
 
-            SimpleResponseModel result = await s.AddFedBack(Preferences.Get("MemberId", -1L), pickerFeedbackType.SelectedItem.ToString(), txtSubject.Text, txtMessage.Text);
+            SimpleResponseModel result = await apiService.AddFeedBack(Preferences.Get("MemberId", -1L), pickerFeedbackType.SelectedItem.ToString(), txtSubject.Text, txtMessage.Text);
 
             ShowLoading(false);
 

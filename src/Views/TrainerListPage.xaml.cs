@@ -26,11 +26,11 @@ namespace LorraRo.Views
             base.OnAppearing();
             Shell.SetTabBarIsVisible(this, false);
             Title = "Trainers";
-            InitailLoad();
+            InitialLoad();
             SetLabels();
         }
 
-        public async void InitailLoad()
+        public async void InitialLoad()
         {
             try
             {
