@@ -135,7 +135,6 @@ namespace LorraRo.Views
         {
             try
             {
-                ApiService apiService = new ApiService();
                 var btn = sender as Button;
                 var selectedSlot = gxSlotList.FirstOrDefault(x => x.SlotId == Convert.ToInt32(btn.CommandParameter));
 

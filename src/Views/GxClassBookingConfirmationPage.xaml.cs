@@ -133,7 +133,7 @@ namespace LorraRo.Views
             catch (Exception ex)
             {
                 ShowLoading(false);
-                await Application.Current.MainPage.DisplayAlert("", ex.Message.ToString(), OK);
+                await Application.Current.MainPage.DisplayAlert("", ex.Message, OK);
             }
         }
 

@@ -62,9 +62,9 @@ namespace LorraRo.Views
                         cvSlotColumn2.ItemsSource = spotList.Where(x => x.SpotCode.Contains("B"));
                         cvSlotColumn3.ItemsSource = spotList.Where(x => x.SpotCode.Contains("C"));
 
-                        cvSlotColumn1.HeightRequest = Convert.ToDouble(65 * spotList.Where(x => x.SpotCode.Contains("A")).Count());
-                        cvSlotColumn2.HeightRequest = Convert.ToDouble(65 * spotList.Where(x => x.SpotCode.Contains("B")).Count());
-                        cvSlotColumn3.HeightRequest = Convert.ToDouble(65 * spotList.Where(x => x.SpotCode.Contains("C")).Count());
+                        cvSlotColumn1.HeightRequest = 65 * spotList.Where(x => x.SpotCode.Contains("A")).Count();
+                        cvSlotColumn2.HeightRequest = 65 * spotList.Where(x => x.SpotCode.Contains("B")).Count();
+                        cvSlotColumn3.HeightRequest = 65 * spotList.Where(x => x.SpotCode.Contains("C")).Count();
                     }
                 }
             }

@@ -122,8 +122,7 @@ namespace LorraRo.Views
                     Preferences.Set("MemberName", dashboard.MelviRaMemberDetailResult.FullName);
                     Preferences.Set("MemberEmail", dashboard.MelviRaMemberDetailResult.Email);
 
-                    var sliders= dashboard.SliderImages.Select(x => x.SliderImagePath).ToList();
-                    DashboardPage.sliders = sliders;
+                    DashboardPage.sliders = dashboard.SliderImages.Select(x => x.SliderImagePath).ToList();
                     }
                 return true;
             }

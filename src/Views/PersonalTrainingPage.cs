@@ -30,7 +30,6 @@ namespace LorraRo.Views
 
 			SetLabels();
 
-			var value = DeviceDisplay.MainDisplayInfo;
 			InitialLoad();
 			viewUpcoming.IsVisible = true;
 			viewPrevious.IsVisible = false;
@@ -68,7 +67,7 @@ namespace LorraRo.Views
 				{
 					foreach (var trainer in model.TrainerList)
 					{
-						trainer.FullName = Convert.ToString(trainer.FName + " " + trainer.LName);
+						trainer.FullName = trainer.FName + " " + trainer.LName;
 					}
 					if (model.LastTrainingSession != null)
 						remainingSession = model.LastTrainingSession.TotalRemaining.GetValueOrDefault();
@@ -164,7 +163,7 @@ namespace LorraRo.Views
 					if (await DisplayAlert("", "Are you sure want to cancel booking  \n with " + slot.Trainer + ".", "Yes", "No"))
 					{
 						ShowLoading(true);
-						var result = await service.CancelPtBookingForMember((long)Preferences.Get("MemberId", -1L), (long)(slot.SlotId ?? -1), (long)(slot.Id ?? -1));
+						var result = await service.CancelPtBookingForMember(Preferences.Get("MemberId", -1L), slot.SlotId ?? -1, slot.Id ?? -1);
 						ShowLoading(false);
 						if (result != null)
 						{
