@@ -6,12 +6,12 @@ using Xunit;
 
 namespace LorraRo.Tests;
 
-/// <summary>Jobs 1-6 and 21: start, language, login, staying logged in, forgot password, translations, logout.</summary>
+/// <summary>Start, language, login, staying logged in, forgot password, translations, logout.</summary>
 public class AccountTests
 {
     static string TempPrefs() => Path.Combine(Path.GetTempPath(), "lorraro-prefs-" + Guid.NewGuid().ToString("N") + ".json");
 
-    [Fact] // job 1
+    [Fact]
     public void Start_OpensLoginPage()
     {
         using var m = new Member();
@@ -24,7 +24,7 @@ public class AccountTests
         Assert.Null(m.Alert);
     }
 
-    [Fact] // job 2
+    [Fact]
     public void LanguageSwitch_TurnsLoginToArabic_AndIsKept()
     {
         var prefs = TempPrefs();
@@ -52,7 +52,7 @@ public class AccountTests
         Assert.Equal("عربى", m.Text("lblLanguageSelection"));
     }
 
-    [Fact] // job 3
+    [Fact]
     public void Login_OpensDashboardWithMemberAndHost()
     {
         using var m = new Member();
@@ -72,7 +72,7 @@ public class AccountTests
         Assert.Contains("sara@lorraro.test", header);
     }
 
-    [Fact] // job 3: refusals
+    [Fact] // refusals
     public async Task Login_WrongPasswordOrEmptyField_IsRefused()
     {
         using var m = new Member();
@@ -85,7 +85,7 @@ public class AccountTests
         Assert.Null(await SecureStorage.GetAsync("Token"));
     }
 
-    [Fact] // job 4
+    [Fact]
     public async Task NewStart_WithKeptToken_LogsInByItself()
     {
         var prefs = TempPrefs();
@@ -102,7 +102,7 @@ public class AccountTests
         Assert.Equal("Sara Haddad", m.Text("lblMemberFullNameValue"));
     }
 
-    [Fact] // jobs 3 and 4 with the server out of reach: the error or the Login page, not a crash
+    [Fact] // login and a new start with the server out of reach: the error or the Login page, not a crash
     public void ServerOutOfReach_DashboardStartAndLogin_DoNotCrash()
     {
         var prefs = TempPrefs();
@@ -120,7 +120,7 @@ public class AccountTests
         m.On<LoginPage>();
     }
 
-    [Fact] // job 21
+    [Fact]
     public async Task Logout_ShowsLogin_AndNewStartStaysThere()
     {
         var prefs = TempPrefs();
@@ -134,7 +134,7 @@ public class AccountTests
         Assert.True(m.Ui(() => m.Get<View>("layoutRelativeContainer").IsVisible));
     }
 
-    [Fact] // job 5
+    [Fact]
     public void ForgotPassword_ResetsPassword()
     {
         using var m = new Member();
@@ -157,7 +157,7 @@ public class AccountTests
         m.On<DashboardPage>();
     }
 
-    [Fact] // job 5: the server's refusal and the page's validations
+    [Fact] // the server's refusal and the page's validations
     public void ForgotPassword_UnknownMember_AndPasswordValidations()
     {
         using var m = new Member();
@@ -193,7 +193,7 @@ public class AccountTests
         m.On<DashboardPage>();
     }
 
-    [Fact] // job 6
+    [Fact]
     public void Translations_FromServer_ReplaceTexts()
     {
         LanguageUtility.MembershipNumber_en = "Memebership No";

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace LorraRo.Tests;
 
-/// <summary>Jobs 11-14: GX classes, booking one (with or without a spot), cancelling.</summary>
+/// <summary>GX classes, booking one (with or without a spot), cancelling.</summary>
 public class GxClassTests
 {
     static Member OpenClasses(string user = "sara", string password = "sara1234")
@@ -31,7 +31,7 @@ public class GxClassTests
     static List<string> UpcomingClasses(Member m) => m.Items("GxClassUpcomingList").Select(v => m.Texts(v)[0] + " " + m.Texts(v)[1]).ToList();
     static string At(int day, int hour, int minute = 0) => DateTime.Today.AddDays(day).AddHours(hour).AddMinutes(minute).ToString("ddd dd MMM yyyy hh:mm tt");
 
-    [Fact] // job 11
+    [Fact]
     public void Classes_ShowUpcomingAndPrevious()
     {
         using var m = OpenClasses();
@@ -47,7 +47,7 @@ public class GxClassTests
         Assert.True(m.Ui(() => !m.Get<View>("viewBooked").IsVisible && m.Get<View>("viewUpcoming").IsVisible));
     }
 
-    [Fact] // job 12
+    [Fact]
     public void BookClass_AddsItToUpcoming()
     {
         using var m = OpenClasses();
@@ -72,7 +72,7 @@ public class GxClassTests
         Assert.Equal(30, m.Ui(() => m.Get<CollectionView>("CalendarViewList").Items.Count)); // a 30-day calendar
     }
 
-    [Fact] // job 12: a full class, a class already booked, the calendar
+    [Fact] // a full class, a class already booked, the calendar
     public void BookClass_FullOrAlreadyBooked_IsRefused()
     {
         using var m = OpenClasses();
@@ -98,7 +98,7 @@ public class GxClassTests
         m.On<GxClassBookingConfirmationPage>();
     }
 
-    [Fact] // job 12: the class calendar opened with a training session starts on today, and keeps it when the selection is cleared
+    [Fact] // the class calendar opened with a training session starts on today, and keeps it when the selection is cleared
     public void BookClassCalendar_StartsOnToday_KeepsItWhenSelectionCleared()
     {
         using var m = OpenClasses();
@@ -114,7 +114,7 @@ public class GxClassTests
         .OfType<ImageButton>().Where(b => Xamarin.Forms.Platform.Host.NameOf(b) != null) // (the unnamed one is the trainer's place)
         .Select(b => (b, Convert.ToInt32(b.CommandParameter), b.Source.ToString())).ToList());
 
-    [Theory] // job 13, on each of the four layouts: the spots, the taken one marked and refused, a free one booked
+    [Theory] // on each of the four layouts: the spots, the taken one marked and refused, a free one booked
     [InlineData(1, "Zumba Party", typeof(GxClassRoomLayout), 12, 6, 17, 0, "mona", "mona1234")]     // Layout A4 B4 C4, B2 taken
     [InlineData(1, "Spin Cycle", typeof(GxClassRoomLayout1), 19, 2, 19, 0, "mona", "mona1234")]     // Layout1 A11 B8, A2 taken
     [InlineData(2, "Reformer Pilates", typeof(GxClassRoomLayout2), 14, 10, 10, 0, "ali", "ali12345")] // Layout2 A7 B7, B3 taken
@@ -172,7 +172,7 @@ public class GxClassTests
 
     }
 
-    [Fact] // job 2 past the Login page: the trainer picker and a room layout's confirmation in Arabic
+    [Fact] // the language past the Login page: the trainer picker and a room layout's confirmation in Arabic
     public void Arabic_ReachesTrainerPickerAndRoomLayout()
     {
         using var m = new Member();
@@ -191,7 +191,7 @@ public class GxClassTests
         Assert.Equal(new[] { LorraRo.Services.LanguageUtility.Yes_ar, LorraRo.Services.LanguageUtility.No_ar }, m.Alert.Buttons);
     }
 
-    [Fact] // job 14
+    [Fact]
     public void CancelClass_RemovesItAndFreesThePlace()
     {
         using var m = OpenClasses();

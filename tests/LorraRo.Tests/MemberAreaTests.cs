@@ -4,7 +4,7 @@ using Xunit;
 
 namespace LorraRo.Tests;
 
-/// <summary>Jobs 15-20: request, referrals, trainers, Fit Tracker, group training, goal setting.</summary>
+/// <summary>Request, referrals, trainers, Fit Tracker, group training, goal setting.</summary>
 public class MemberAreaTests
 {
     static Member LoggedIn(string tab = null)
@@ -17,7 +17,7 @@ public class MemberAreaTests
 
     static void Back(Member m) { m.Ui(() => m.Shell.SendBackButtonPressed()); m.Idle(); }
 
-    [Fact] // job 15
+    [Fact]
     public void Request_IsSentAndFieldsEmptied()
     {
         using var m = LoggedIn("Request");
@@ -31,7 +31,7 @@ public class MemberAreaTests
         Assert.Equal("", m.Text("txtMessage"));
     }
 
-    [Fact] // job 15: the page's validations
+    [Fact] // the page's validations
     public void Request_WithoutTypeSubjectOrMessage_Alerts()
     {
         using var m = LoggedIn("Request");
@@ -52,7 +52,7 @@ public class MemberAreaTests
 
     static List<List<string>> Referrals(Member m) => m.Items("viewReferral").Select(v => m.Texts(v)).ToList();
 
-    [Fact] // job 16
+    [Fact]
     public void ReferFriend_IsAddedToTheList()
     {
         using var m = LoggedIn("Referrals");
@@ -67,7 +67,7 @@ public class MemberAreaTests
         Assert.Equal(new[] { "Yusuf Tamer", DateTime.Today.ToString("dd MMM yyyy"), "No" }, list[0]);
     }
 
-    [Fact] // job 16: the page's validations
+    [Fact] // the page's validations
     public void ReferFriend_WithoutNameOrContact_OrBadEmail_Alerts()
     {
         using var m = LoggedIn("Referrals");
@@ -84,7 +84,7 @@ public class MemberAreaTests
         Assert.Single(Referrals(m));
     }
 
-    [Fact] // job 17
+    [Fact]
     public void Trainers_ListAndProfile()
     {
         using var m = LoggedIn();
@@ -99,7 +99,7 @@ public class MemberAreaTests
         Assert.Equal("Yoga and Pilates teacher, mobility and posture specialist.", m.Text("lblTrainerProfile"));
     }
 
-    [Fact] // job 18
+    [Fact]
     public void FitTracker_TilesOpenTheirPages()
     {
         using var m = LoggedIn("Fit Tracker");
@@ -118,7 +118,7 @@ public class MemberAreaTests
         }
     }
 
-    [Fact] // job 19
+    [Fact]
     public void GroupTraining_BookSession()
     {
         using var m = LoggedIn("Fit Tracker");
@@ -141,7 +141,7 @@ public class MemberAreaTests
         Assert.Equal(30, days.Count); // a 30-day calendar
     }
 
-    [Fact] // job 20
+    [Fact]
     public void GoalSetting_IsSavedAndShownAgain()
     {
         using var m = LoggedIn("Fit Tracker");

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace LorraRo.Tests;
 
-/// <summary>Jobs 7-10: the Personal Training page, buying a package, booking and cancelling a session.</summary>
+/// <summary>The Personal Training page, buying a package, booking and cancelling a session.</summary>
 public class PersonalTrainingTests
 {
     static Member OpenPersonalTraining(string user, string password)
@@ -18,7 +18,7 @@ public class PersonalTrainingTests
 
     static List<string> PickerItems(Member m, string name) => m.Ui(() => m.Get<Picker>(name).Items.ToList());
 
-    [Fact] // job 7
+    [Fact]
     public void PersonalTraining_ShowsPickersPackageAndBookings()
     {
         using var m = OpenPersonalTraining("sara", "sara1234");
@@ -43,7 +43,7 @@ public class PersonalTrainingTests
         Assert.True(m.Ui(() => m.Get<View>("viewUpcoming").IsVisible && !m.Get<View>("viewPrevious").IsVisible));
     }
 
-    [Fact] // job 8
+    [Fact]
     public void BuyPackage_ShowsConfirmation()
     {
         using var m = OpenPersonalTraining("sara", "sara1234");
@@ -57,7 +57,7 @@ public class PersonalTrainingTests
         Assert.Equal(new[] { "Visa / Master", "MADA" }, PickerItems(m, "pickerSelectCardType"));
     }
 
-    [Fact] // job 8: the page's validations
+    [Fact] // the page's validations
     public void BuyPackage_WithoutTrainerOrPackage_Alerts()
     {
         using var m = OpenPersonalTraining("sara", "sara1234");
@@ -73,7 +73,7 @@ public class PersonalTrainingTests
         m.On<PersonalTrainingPage>();
     }
 
-    [Fact] // job 9
+    [Fact]
     public void BookSession_AddsUpcomingAndTakesASession()
     {
         using var m = OpenPersonalTraining("sara", "sara1234");
@@ -111,7 +111,7 @@ public class PersonalTrainingTests
         Assert.Equal(30, days.Count); // a 30-day calendar (checked last so the booking path is checked too)
     }
 
-    [Fact] // job 9: no session left
+    [Fact] // no session left
     public void BookSession_WithNoSessionLeft_IsRefused()
     {
         using var m = OpenPersonalTraining("mona", "mona1234");
@@ -120,7 +120,7 @@ public class PersonalTrainingTests
         m.On<PersonalTrainingPage>();
     }
 
-    [Fact] // job 10
+    [Fact]
     public void CancelSession_RemovesItAndGivesTheSessionBack()
     {
         using var m = OpenPersonalTraining("sara", "sara1234");
