@@ -758,18 +758,18 @@ namespace LorraRo.Views
                     }
                     if (data.TranslationKey == "BookClassConfirmationMessage")
                     {
-                        LanguageUtility.BookClassConfirmationMessage_en = data.EnglishTranslation.Replace("\\n", "\n");
-                        LanguageUtility.BookClassConfirmationMessage_ar = data.ArabicTranslation.Replace("\\n", "\n");
+                        LanguageUtility.BookClassConfirmationMessage_en = data.EnglishTranslation?.Replace("\\n", "\n") ?? LanguageUtility.BookClassConfirmationMessage_en;
+                        LanguageUtility.BookClassConfirmationMessage_ar = data.ArabicTranslation?.Replace("\\n", "\n") ?? LanguageUtility.BookClassConfirmationMessage_ar;
                     }
                     if (data.TranslationKey == "BookClassWithSpotConfirmationMessage")
                     {
-                        LanguageUtility.BookClassWithSpotConfirmationMessage_en = data.EnglishTranslation.Replace("\\n", "\n");
-                        LanguageUtility.BookClassWithSpotConfirmationMessage_ar = data.ArabicTranslation.Replace("\\n", "\n");
+                        LanguageUtility.BookClassWithSpotConfirmationMessage_en = data.EnglishTranslation?.Replace("\\n", "\n") ?? LanguageUtility.BookClassWithSpotConfirmationMessage_en;
+                        LanguageUtility.BookClassWithSpotConfirmationMessage_ar = data.ArabicTranslation?.Replace("\\n", "\n") ?? LanguageUtility.BookClassWithSpotConfirmationMessage_ar;
                     }
                     if (data.TranslationKey == "SpotAlreadyBooked")
                     {
-                        LanguageUtility.SpotAlreadyBooked_en = data.EnglishTranslation.Replace("\\n", "\n");
-                        LanguageUtility.SpotAlreadyBooked_ar = data.ArabicTranslation.Replace("\\n", "\n");
+                        LanguageUtility.SpotAlreadyBooked_en = data.EnglishTranslation?.Replace("\\n", "\n") ?? LanguageUtility.SpotAlreadyBooked_en;
+                        LanguageUtility.SpotAlreadyBooked_ar = data.ArabicTranslation?.Replace("\\n", "\n") ?? LanguageUtility.SpotAlreadyBooked_ar;
                     }
                     if (data.TranslationKey == "Classes")
                     {
