@@ -131,6 +131,10 @@ namespace LorraRo.Views
             {
                 spotName = spotDetail.SpotName;
             }
+            else
+            {
+                return;
+            }
 
             if (spotDetail.IsBooked == 1)
             {

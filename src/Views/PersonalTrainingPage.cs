@@ -71,6 +71,8 @@ namespace LorraRo.Views
 					}
 					if (model.LastTrainingSession != null)
 						remainingSession = model.LastTrainingSession.TotalRemaining.GetValueOrDefault();
+					else
+						remainingSession = 0;
 					lastTrainingSession = model.LastTrainingSession;
 					lblSessionTrainerName.Text = model.LastTrainingSession?.TrainerName;
 					lblSessionPackageName.Text = model.LastTrainingSession?.Description;
