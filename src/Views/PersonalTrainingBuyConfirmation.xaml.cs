@@ -39,7 +39,7 @@ namespace LorraRo.Views {
                 pickerSelectCardType.Title = LanguageUtility.SelectCardType_en;
                 btnProceedToPayment.Text = LanguageUtility.ProceedToPayment_en;
             } else {
-                FlowDirection = FlowDirection.LeftToRight;
+                FlowDirection = FlowDirection.RightToLeft;
                 lblBuyTrainingSession.Text = LanguageUtility.BuyTrainingSession_ar;
                 lblSelectedTrainer.Text = LanguageUtility.SelectedTrainer_ar;
                 lblSelectedPackage.Text = LanguageUtility.SelectedPackage_ar;

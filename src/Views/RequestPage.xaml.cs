@@ -21,8 +21,8 @@ namespace LorraRo.Views
         {
             base.OnAppearing();
 
-            SetLabels();
             Title = "Request";
+            SetLabels();
         }
 
         async void btnFeedbackSubmit(object sender, System.EventArgs e)
@@ -76,7 +76,7 @@ namespace LorraRo.Views
         {
             if (Preferences.Get("LanguageSelected", "en") != "en")
             {
-                FlowDirection = FlowDirection.LeftToRight;
+                FlowDirection = FlowDirection.RightToLeft;
                 Title = LanguageUtility.Request_ar;
                 lblSendFeedback.Text = LanguageUtility.SendFeedback_ar;
                 lblSelectType.Text = LanguageUtility.SelectType_ar;
